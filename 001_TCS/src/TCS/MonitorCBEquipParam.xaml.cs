@@ -1,0 +1,367 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using TCS.Common;
+using TCS.DataOperate;
+using TCS.Model;
+using log4net;
+using TCS.Controls;
+
+namespace TCS
+{
+    /// <summary>
+    /// MonitorCBEquipParam.xaml 的交互逻辑
+    /// </summary>
+    public partial class MonitorCBEquipParam : Window
+    {
+        /// <summary>
+        /// Page number starting at 1. Page n shows stations with equipID from (n-1)*72+1 to n*72.
+        /// </summary>
+        private int _pageCurrent = 1;
+        private EquipOperator equipOperator = new EquipOperator();
+        private List<equipParamSetModel> equipParamList = new List<equipParamSetModel>();
+        ILog _log = log4net.LogManager.GetLogger(typeof(MonitorCB));
+        Thread ThreadSendOrder;
+        List<string> strCheckKey = new List<string>();
+        string strParamValue = string.Empty;
+        string strData = string.Empty;
+        string strSetValue = string.Empty;
+        private Common.Common _commonFun = new Common.Common();
+        private bool _boolSelectAll = false;
+        #region 初始化
+        public MonitorCBEquipParam()
+        {
+            InitializeComponent();
+            this.lblParamSetPage.Content = System.Windows.Application.Current.Resources["ParameterSettingHighTempSetting"].ToString();
+            btnCheckAll.Content = System.Windows.Application.Current.Resources["SelectAll"].ToString(); ;
+            btnSet.Content = System.Windows.Application.Current.Resources["Setting"].ToString();
+            btnBack.Content = System.Windows.Application.Current.Resources["Return"].ToString();
+            this.page.btnNext.Content = Application.Current.Resources["Next"].ToString();
+            this.page.btnPrev.Content = Application.Current.Resources["Previous"].ToString();
+            page.btnPrev.Click += BtnPrev_Click;
+            page.btnNext.Click += BtnNext_Click;
+            BindEquipParam();
+        }
+        #endregion
+
+        private void BtnNext_Click(object sender, RoutedEventArgs e)
+        {
+            // _pageCurrent starts at 1 and Prev never goes below 1, so with this flag set the page
+            // never moves past 1. Otherwise the last page is 2, so stations above 144 are never
+            // shown.
+            if (TCS.Common.SysSetting._IsFlankPro)
+            {
+                if (_pageCurrent != 1) _pageCurrent++;
+
+            }
+            else
+            {
+                if (_pageCurrent != 2) _pageCurrent++;
+            }
+            BindEquipParam();
+        }
+
+        private void BtnPrev_Click(object sender, RoutedEventArgs e)
+        {
+            if (_pageCurrent != 1) _pageCurrent--;
+            BindEquipParam();
+        }
+
+        public void BindEquipParam()
+        {
+            BindEquipParamID(_pageCurrent);
+        }
+
+        private void BindEquipParamID(int ipage)
+        {
+            // Example: page 2 keeps equipID 73 to 144. A new List is bound each time, so the item
+            // templates are rebuilt and the checkboxes and text boxes, which are not data-bound,
+            // start cleared.
+            var dr = MonitorCB._equipAllOCList.Where(t => t.equipID <= ipage * 72 && t.equipID > (ipage - 1) * 72).ToList();
+            ListEqupHighAlarm.DataContext = dr;
+            page.pageGo.Content = ipage.ToString();
+        }
+
+
+        /// <summary>
+        /// 读取设备参数
+        /// </summary>
+        /// <param name="ds"></param>
+        /// <returns></returns>
+        private List<equipParamSetModel> DataEquipList(DataSet ds)
+        {
+            DataTable dt = ds.Tables[0];
+            List<equipParamSetModel> TempModel = new List<equipParamSetModel>();
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                var tempParam = Activator.CreateInstance(typeof(equipParamSetModel)) as equipParamSetModel;
+                // Columns are matched to properties by exact name and the first match wins. Values
+                // are assigned without conversion, so column types must match the property types.
+                foreach (PropertyInfo Param in tempParam.GetType().GetProperties())
+                {
+                    for (int j = 0; j < dt.Columns.Count; j++)
+                    {
+                        if (Param.Name.Equals(dt.Columns[j].ColumnName))
+                        {
+                            if (dt.Rows[i][j] != DBNull.Value)
+                            {
+                                Param.SetValue(tempParam, dt.Rows[i][j], null);
+                            }
+                            else
+                            {
+                                Param.SetValue(tempParam, null, null);
+                            }
+                            break;
+                        }
+                    }
+                }
+                TempModel.Add(tempParam);
+            }
+            return TempModel;
+        }        
+
+        /// <summary>
+        /// 点击处理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void TextBox_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+        /// <summary>
+        /// 清除文本框颜色
+        /// </summary>
+        private void ClearTextBoxBackGround()
+        {
+            foreach (TextBox txt in FindFirstVisualChild1<TextBox>(ListEqupHighAlarm, "txtValue"))
+            {
+                txt.Background = Brushes.White;
+            }
+        }
+
+        /// <summary>
+        /// 通过子级元素名称查找父元素对象集合
+        /// </summary>
+        /// <typeparam name="T">子级类型</typeparam>
+        /// <param name="obj">DependencyObject</param>
+        /// <param name="childName">子级元素名称</param>
+        /// <returns>子级元素泛型集合</returns>
+        public List<T> FindFirstVisualChild1<T>(DependencyObject obj, string childName) where T : DependencyObject
+        {
+            // Walks the whole visual tree below obj and returns every T with that name, not only
+            // the first. A match is not searched further. Only generated items are found, that is,
+            // the stations of the current page.
+            var childList = new List<T>();
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(obj, i);
+
+                if (child != null && child is T && child.GetValue(FrameworkElement.NameProperty).ToString() == childName)
+                {
+                    childList.Add((T)child);
+                }
+                else
+                {
+                    var childOfChild = FindFirstVisualChild1<T>(child, childName);
+                    if (childOfChild != null && childOfChild.Count > 0)
+                    {
+                        foreach (T t in childOfChild)
+                        {
+                            childList.Add(t);
+                        }
+                    }
+                }
+            }
+            return childList;
+        }
+        /// <summary>
+        /// 获取选择的设备
+        /// </summary>
+        private string GetCheckEquip()
+        {
+            string checkKey = string.Empty;
+            List<CheckBox> _cblist = FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID");
+            int idkey;
+            try
+            {
+                // Rebuilds strCheckKey from the checked boxes as two-digit uppercase hex station
+                // addresses; for example, equipID 10 gives 0A and IDs above 255 give three digits.
+                // Returns only the last address added, or empty when nothing is checked.
+                strCheckKey.Clear();
+                foreach (CheckBox box in _cblist)
+                {
+                    if (box.IsChecked.Value)
+                    {
+                        idkey = Convert.ToInt32(box.Tag.ToString());
+                        checkKey = idkey.ToString("X2");
+                        strCheckKey.Add(checkKey);
+                    }
+                }
+            }
+            catch { }
+            return checkKey;
+        }
+
+        /// <summary>
+        /// 返回
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+        /// <summary>
+        /// 输入数据并发送报文
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnSet_Click(object sender, RoutedEventArgs e)
+        {
+            // strCheckKey holds the selection as of the last GetCheckEquip call, which runs in
+            // btnCheckAll_Click and SetParamAndSendOrder, not here.
+            FrmKeyboard _frmKeyboard = new FrmKeyboard(strCheckKey,"SetHighTempAlarm");
+            _frmKeyboard.ShowDialog();
+            // Highlighting is cleared before the empty check, so it also goes away when the keypad
+            // closes without a value.
+            this.ClearTextBoxBackGround();
+            if (string.IsNullOrEmpty(_frmKeyboard._strValue))
+            {
+                return;
+            }
+            strSetValue = _frmKeyboard._strValue;
+            ThreadSendOrder = new Thread(new ThreadStart(SetParamAndSendOrder));
+            ThreadSendOrder.IsBackground = true;
+            ThreadSendOrder.Start();
+
+
+        }
+
+        private void SetParamAndSendOrder()
+        {
+            // All work runs on the UI thread because it reads the visual tree, rereads the
+            // checkboxes and writes TextBox.Text. The worker thread only waits, so the window
+            // stays busy until every station is done.
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                string senddatacrc = string.Empty;
+                string sendcommand = string.Empty;
+                string checkKey = string.Empty;
+                checkKey = GetCheckEquip();
+
+                List<TextBox> _cblist = FindFirstVisualChild1<TextBox>(ListEqupHighAlarm, "txtValue");
+                foreach (string ckey in strCheckKey)
+                {
+                    foreach (TextBox box in _cblist)
+                    {
+                        if (Convert.ToInt32(box.Tag).ToString() == Common.Common.GetHexToValue(ckey).ToString())
+                        {
+                            box.Text = strSetValue;
+                            strParamValue = box.Text.Trim();
+
+                            if (!string.IsNullOrEmpty(strParamValue))
+                            {
+                                // The value is stored for the station before its command is
+                                // queued. The frame is the station address, 06 00 07 and the
+                                // converted value, passed to the CRC step.
+                                EquipOperator.UpdateEquipParamSet("falarmhightemp", strParamValue, ckey);
+                                strData = this._commonFun.DataX10X2(strParamValue);
+
+                                strData = this._commonFun.StrToByte(strData);
+                                sendcommand = string.Empty;
+
+                                //执行发送命令
+                                senddatacrc = Common.CRC.DataCRC(ckey + " 06 00 07 " + strData).ToUpper();
+
+                                if (!string.IsNullOrEmpty(senddatacrc))
+                                {
+                                    //纪录数据，做为处置判断
+                                    SysSetting.strSendBufferList.Add(senddatacrc);
+
+                                    SysSetting.strSendBufferList.Add(senddatacrc);
+                                }
+
+                            }
+                        }
+                    }
+                }
+                // Rebinding rebuilds the items, which clears every check and the values just
+                // written into the boxes.
+                BindEquipParam();
+
+            }));
+        }
+
+
+        private void btnCheckAll_Click(object sender, RoutedEventArgs e)
+        {
+            // If any box is checked, the button clears all of them. If none is checked, it checks
+            // all only when _boolSelectAll is false; otherwise this press just resets the flag.
+            GetCheckEquip();
+            if (strCheckKey.Count > 0)
+            {
+                _boolSelectAll = true;
+            }
+            CheckAllEquip();
+        }
+
+        /// <summary>
+        /// 全选
+        /// </summary>
+        private void CheckAllEquip()
+        {
+            if (!_boolSelectAll)
+            {
+                _boolSelectAll = true;
+                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID"))
+                {
+                    cb.IsChecked = true;
+                }
+            }
+            else
+            {
+                _boolSelectAll = false;
+                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID"))
+                {
+                    cb.IsChecked = false;
+                }
+
+                ListEqupHighAlarm.UnselectAll();
+            }
+        }
+        /// <summary>
+        /// 取消选择设备
+        /// </summary>
+        public void unCheckAll()
+        {
+            try
+            {
+                #region
+                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID"))
+                {
+                    cb.IsChecked = false;
+                }
+
+                ListEqupHighAlarm.UnselectAll();
+                ListEqupHighAlarm.Focus();
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                this._log.Error("执行后取消选择 出错-" + ex.Message);
+            }
+        }
+
+        private void btnFresh_Click(object sender, RoutedEventArgs e)
+        {
+            BindEquipParam();
+        }
+    }
+}

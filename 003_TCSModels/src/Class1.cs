@@ -1,0 +1,9 @@
+namespace TCS.Models
+{
+    /// <summary>
+    /// Empty class with no members; nothing in the shown files refers to it.
+    /// </summary>
+    public class Class1
+    {
+    }
+}
