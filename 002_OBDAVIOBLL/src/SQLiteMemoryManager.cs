@@ -3,12 +3,12 @@ using System.Data.SQLite;
 using System.Data;
 
 using System.Text;
-using OBDAVIO.DataAccess;
+using TCS.DataAccess;
 using log4net;
-using OBDAVIO.Common;
+using TCS.Common;
 
 
-namespace OBDAVIO.BLL
+namespace TCS.BLL
 {
     /// <summary>
     /// Holds one open in-memory SQLite database for its whole lifetime; the data lives only as long

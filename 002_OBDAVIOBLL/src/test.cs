@@ -2,12 +2,11 @@ using System;
 using System.Data.SQLite;
 using System.Data;
 
-using OBDAVIO.Dal;
-using OBDAVIO.DataAccess;
-using OBDAVIO.Common;
+using TCS.DataAccess;
+using TCS.Common;
 
 
-namespace OBDAVIO.BLL
+namespace TCS.BLL
 {
     /// <summary>
     /// Read helpers over the file database; each query method opens its own connection from

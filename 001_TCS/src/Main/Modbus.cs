@@ -3,7 +3,7 @@ using System;
 
 namespace Main {
     /// <summary>
-    /// Wraps one ModbusTcpNet client whose host, port and station are fixed in the field below.
+    /// Wraps one ModbusTcpNet client whose host is the ModbusHost setting and whose port and station are fixed in the field below.
     /// Every register address is passed as a decimal string.
     /// </summary>
     public class Modbus {
@@ -340,6 +340,6 @@ namespace Main {
         {
             WriteData("23", hold);
         }
-        private HslCommunication.ModBus.ModbusTcpNet modbus = new ModbusTcpNet("192.168.111.222", 502, 1);
+        private HslCommunication.ModBus.ModbusTcpNet modbus = new ModbusTcpNet(System.Configuration.ConfigurationManager.AppSettings["ModbusHost"], 502, 1);
     }
 }

@@ -945,5 +945,31 @@ namespace TCS
             }   
         }
 
+        /// <summary>
+        /// For the keypads built on this one: puts one more key beside "0", which is narrowed to
+        /// make room. Its Tag goes to Button_Click like the other keys.
+        /// </summary>
+        protected Button AddKey(string strText, string strTag)
+        {
+            button10.Width = 122;
+            Button key = new Button { Text = strText, Tag = strTag, Font = button10.Font, BackColor = button10.BackColor, Location = new Point(132, 267), Size = new Size(60, 60) };
+            key.Click += new EventHandler(Button_Click);
+            this.Controls.Add(key);
+            return key;
+        }
+
+        /// <summary>
+        /// For the keypads built on this one: a value that the caller cannot take is refused with
+        /// the TCSMessageBox message of strFlag, and the keypad stays open to correct it or to leave
+        /// with the exit key. An empty value closes as a cancel.
+        /// </summary>
+        protected void RefuseUnless(bool bTaken, string strFlag, FormClosingEventArgs e)
+        {
+            if (bTaken || string.IsNullOrEmpty(this._strValue))
+                return;
+            this._strValue = string.Empty;
+            e.Cancel = true;
+            new TCSMessageBox(strFlag).ShowDialog();
+        }
     }
 }

@@ -309,15 +309,19 @@ namespace TCS
                 {
                     case "tbT1Time":
                         this.tbT1Time.Text = frmKeyBoard._strValue;
+                        SetT1(StrToByte(DataX10X2(frmKeyBoard._strValue)));
                         break;
                     case "tbT2Time":
                         this.tbT2Time.Text = frmKeyBoard._strValue;
+                        SetT2(StrToByte(DataX10X2(frmKeyBoard._strValue)));
                         break;
                     case "tbT3Time":
                         this.tbT3Time.Text = frmKeyBoard._strValue;
+                        SetT3(StrToByte(DataX10X2(frmKeyBoard._strValue)));
                         break;
                     case "tbT4Time":
                         this.tbT4Time.Text = frmKeyBoard._strValue;
+                        SetT4(StrToByte(DataX10X2(frmKeyBoard._strValue)));
                         break;
                 }
 

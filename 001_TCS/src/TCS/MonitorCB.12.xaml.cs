@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using log4net;
-using TCS.AppBaseClass;
 using TCS.Common;
 using TCS.Controls;
 using TCS.Model;

@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Linq;
-using TCS.Views;
 using TCS.DataAccess;
 
 
@@ -116,9 +115,10 @@ namespace TCS
                     workbook.Saved = true;
                    
                     // The name is "Data" plus a 14-digit yyyyMMddHHmmss stamp under DataFault in
-                    // the current directory. The stamp has one-second resolution, and the folder
-                    // must already exist or the FileStream throws.
+                    // the current directory. The stamp has one-second resolution; the folder is
+                    // created first if it does not exist yet.
                     string fileSaveUri = Environment.CurrentDirectory + @"\" + @"DataFault\" + @"Data" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
+                    Directory.CreateDirectory(Environment.CurrentDirectory + @"\DataFault");
 
                     // The out values are set before the file is written. If the write then fails,
                     // the catch clears them again.

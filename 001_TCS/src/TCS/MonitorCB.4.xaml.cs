@@ -16,7 +16,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using TCS.Equip.Service;
 
 namespace TCS
 {
@@ -354,7 +353,7 @@ namespace TCS
                 GetEquipHide();
                 // The hidden-zone list is refreshed before the port check, so it is updated even
                 // when nothing can be sent.
-                if (!this._serialPortCtrl._Com.IsOpen)
+                if (!_serialPortCtrl._Com.IsOpen)
                     return;
                 strPreCode = CRC.DataCRC("FE 06 FF 02 00 00").ToUpper();
                 // The leading command is queued once, then the stop command twice. The queue sends
@@ -648,12 +647,12 @@ namespace TCS
                                         // Any other host request is written to the zone bus and
                                         // echoed back to the host port. The zone's answer is then
                                         // read after _SleepTime2 milliseconds.
-                                        this._serialPortCtrl.SendData(HostReceivedData.Trim());
+                                        _serialPortCtrl.SendData(HostReceivedData.Trim());
                                         _serialPortCtrl_SendGerman.SendData(HostReceivedData.Trim());
                                         Shell.WriteLine("{0}：{1}", "Trans", "I Response to u：" + HostReceivedData);
                                         Shell.WriteLine("{0}：{1}", "Send", "I Send to hardware：" + HostReceivedData);
                                         Thread.Sleep(SysSetting._SleepTime2);
-                                        strReceiveData = this._serialPortCtrl.ReceiveData().Trim();
+                                        strReceiveData = _serialPortCtrl.ReceiveData().Trim();
                                         Shell.WriteLine("{0}：{1}", "Received", "I Received：" + strReceiveData);
                                     }
                                     // The request is cleared once it has been handled, so each

@@ -27,16 +27,8 @@ namespace TCS
 
 
         #region Declaration of global variables
-         public bool isStandby01 = false;
-        private int iequipNo = 0;//Add equip 
 
-        //Add Temperature enviroment
-        public String STRTempEnviroment { get; set; }
-        //Desc RecordLogInfo
-        private log4net.ILog _log;
 
-        //Add Temp Is Something Abnoraml
-        private List<string> ListTempIsReceive = new List<string>();
 
         /// <summary>
         /// 协议转换
@@ -727,57 +719,5 @@ namespace TCS
         }
         #endregion
 
-        #region Timer Check DataStruct
-
-        /// <summary>
-        /// Holds the last non-zero fault code seen from any channel, so it is not tracked per
-        /// channel.
-        /// </summary>
-        private string strPreError = string.Empty;//当的机台报警代码
-        /// <summary>
-        /// A single shared scratch model. Its equipID is overwritten by each frame before use.
-        /// </summary>
-        private equipModel em = new equipModel();
-        private string strTempUnit = string.Empty;//机台温度单位
-
-        private string strErrorCode = string.Empty;//机台报警代码
-        private string strLineType = string.Empty;//机台类型
-        private string strWorkModel = string.Empty;//工作模式
-        private string strequipSensorLocation = string.Empty;//热流道检测
-
-        private string strOnState = string.Empty;//机台开关状态
-        /// <summary>
-        /// Fault recording stays disabled until this is set to true.
-        /// </summary>
-        bool bisOpenAlarm = false;
-        string strSetWaitTime = string.Empty;//注塑待机时间
-        #endregion //Check DataStruct
-
-        /// <summary>
-        /// Flank Japan
-        /// </summary>
-        public static bool _IsFlankPro = false;
-
-        /// <summary>
-        /// Turns on the set-versus-actual gap tracking and the automatic mold-heating switch.
-        /// </summary>
-        public static bool _IsJapanPro = false;
-
-        /// <summary>
-        /// A static list shared by every window, indexed by channel address minus 1. It must hold
-        /// an entry for each address before frames arrive.
-        /// </summary>
-        public static ObservableCollection<equipModel> _equipAllOCList = new ObservableCollection<equipModel>();
-
-        /// <summary>
-        /// 按了启动；
-        /// </summary>
-        public static bool _bClickStart = false;
-
-        /// <summary>
-        /// The temperature offset in degrees, used according to _TempPatchSend. A value of 0 makes
-        /// "Add" and "Sub" equal to no patch.
-        /// </summary>
-        public static int iTempPatch;
     }
 }

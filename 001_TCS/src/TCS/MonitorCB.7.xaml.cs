@@ -13,7 +13,6 @@ using System.Data.SQLite;
 
 using TCS.Common;
 using log4net;
-using TCS.DAL;
 using TCS.BLL;
 using TCS.Model;
 using System.Drawing;
@@ -23,8 +22,6 @@ using log4net.Layout;
 using log4net.Core;
 using log4net.Repository.Hierarchy;
 using LiveCharts;
-using LiveCharts.Wpf;
-using LiveCharts.Defaults;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.Charts;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
@@ -804,7 +801,6 @@ namespace TCS
             return strContent;
         }
 
-        public delegate void ClearEquipCheck();
         private void InitHideEquip(string strHideEquipContent)
         {
             try

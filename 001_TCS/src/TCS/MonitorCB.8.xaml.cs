@@ -19,9 +19,7 @@ using TCS.DataOperate;
 using TCS.BLL;
 using System.ComponentModel;
 using LiveCharts;
-using LiveCharts.Wpf;
 using System.Windows.Media.TextFormatting;
-using LiveCharts.Charts;
 
 namespace TCS
 {
@@ -65,7 +63,7 @@ namespace TCS
                             // the per-zone send buffer.
                             SysSetting.strSendBufferListAllOrder.Add(strReturn);
                             SysSetting.strSendBufferListAllOrder.Add(strReturn);
-                            strEquipOn = Common.GetHexToValue(aa).ToString();
+                            strEquipOn = Common.Common.GetHexToValue(aa).ToString();
                             // The list index is the zone address minus one. Address "0C" gives 12,
                             // so the index is 11. An address above _equipAllOCList.Count throws,
                             // and the outer catch stops the rest of the loop.
@@ -215,7 +213,7 @@ namespace TCS
             bool b = false;
             // The hex address is turned into a zero-based index, so "01" gives 0. An address
             // outside the list throws, and this method does not catch it.
-            int inn = Common.GetHexToValue(strAddr) - 1;
+            int inn = Common.Common.GetHexToValue(strAddr) - 1;
             // This compares against the disabled label in each display language. The first text is
             // compared as is, and the other two ignore case.
             if (_equipAllOCList[inn].equipStateOnOFF == "屏蔽" || _equipAllOCList[inn].equipStateOnOFF.ToUpper() == "DISABLE" || _equipAllOCList[inn].equipStateOnOFF.ToUpper() == "INHABILITAR")

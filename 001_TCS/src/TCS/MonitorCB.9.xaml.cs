@@ -13,8 +13,6 @@ using TCS.BLL;
 using TCS.Common;
 using TCS.DataOperate;
 using TCS.Model;
-using TCSAPI;
-using TCSAPI.Model;
 using log4net;
 using log4net.Repository;
 using log4net.Config;
@@ -27,9 +25,6 @@ using MessageBox = System.Windows.MessageBox;
 using Button = System.Windows.Controls.Button;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using TCS.Device;
-using TCS.API;
-using TCS.ModelManager;
 using System.Windows.Forms;
 
 namespace TCS

@@ -22,19 +22,12 @@ using System.Diagnostics;
 using Microsoft.Win32;
 using System.Text;
 using Newtonsoft.Json;
-using TCS.Common.Win32Help;
 using TCS.DataOperate;
 using System.ComponentModel;
-using Test;
 using TCS.Controls;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
-using Microsoft.Research.DynamicDataDisplay.PointMarkers;
-using Microsoft.Research.DynamicDataDisplay.Charts.Panels;
 using LiveCharts;
-using LiveCharts.Defaults;
-using LiveCharts.Events;
-using LiveCharts.Wpf;
 using System.Windows.Forms;
 
 
@@ -62,11 +55,7 @@ namespace TCS
         /// </summary>
         private int iCloseCancelAlarm = 0;//响一次过后永久静音此次故障
 
-        bool issendStandby01 = false;//发送了正常待机命令
         DateTime dt01OFSignal;
-        DateTime dt00OFSignal;
-        TimeSpan timeSpan00OFSignal;
-        bool isStartTimeOFSignal = false;
         int iItem = 0;
         int iItemCount = 0;
 
@@ -110,12 +99,7 @@ namespace TCS
         bool bClickCurve = false;
         double dCurrentTemp = 0;
         double dSetTemp = 0;
-        private string strOffFlag = "03";
-        private string strOffFlagPre = "03";
-        private string strFlankSignalFlag = "03";
-        private string strFlankSignalFlagPre = "03";
 
-        private DateTime dt10OFSignal = DateTime.Now;
         private int _pageCurrent = 1;
         private List<string> ListTempIsReceive = new List<string>();
         private StringBuilder strResonseToKM = new StringBuilder();

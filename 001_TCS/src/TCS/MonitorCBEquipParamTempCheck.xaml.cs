@@ -11,7 +11,6 @@ using System.Windows.Input;
 using TCS.Common;
 using TCS.DataOperate;
 using TCS.Controls;
-using LiveCharts.Configurations;
 
 namespace TCS
 {

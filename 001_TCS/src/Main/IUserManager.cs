@@ -1,0 +1,7 @@
+namespace Main {
+    /// <summary>
+    /// The main form as UserManagerFactory hands it out.
+    /// </summary>
+    public interface IUserManager {
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using TCS.Models;
+
+namespace TCS.Model
+{
+    /// <summary>
+    /// One zone: the tb_equip columns (from equipDataModel) and the polling state kept beside
+    /// them. Properties, because a reflection mapper and XAML bindings read them by name.
+    /// </summary>
+    public class equipModel : equipDataModel
+    {
+        public int NoReponseNum { get; set; }                   //连续无响应次数
+        public string equipMsg { get; set; }                    //最近一次应答帧
+        public List<int> equipPercentList { get; set; } = new List<int>();   //漏胶检测百分比记录
+        public int equipPercentRefNow { get; set; }
+        public int equipPercentRefPre { get; set; }
+        public int equipValueGreaterThanRefCount { get; set; }
+        public decimal equipTempSetSubCurrent { get; set; }     //设定温度-现场温度
+        public string equipVoltagePV { get; set; }
+        public string equipVoltageSV { get; set; }
+    }
+
+    /// <summary>
+    /// One fault of a zone.
+    /// </summary>
+    public class equipTrouble
+    {
+        public int EquipID { get; set; }
+        public string TroubleKind { get; set; }
+        public string TroubleContent { get; set; }
+        public string TroubleTime { get; set; }
+    }
+
+    /// <summary>
+    /// One mould slot of tb_ModelType (filled by column name).
+    /// </summary>
+    public class equipModelSave
+    {
+        public decimal ModelTypeID { get; set; }
+    }
+
+    /// <summary>
+    /// Row type of the voltage list; no member is read.
+    /// </summary>
+    public class equipModelVoltage
+    {
+    }
+}
