@@ -85,3 +85,7 @@ WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i < 72)
 INSERT INTO tb_ModelType (ModelTypeID, ModelTypeName, ModelTypeRemark) SELECT i, '', '' FROM n;
 
 INSERT INTO tb_equipConfig (EquipConfigName, EquipConfigValue) VALUES ('GroupNum', '1');
+
+-- alarm and PID rows of the 144 zones, keyed by the hex address the parameter windows update
+WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i < 144)
+INSERT INTO tb_equipParamSet (fequipid) SELECT printf('%02X', i) FROM n;

@@ -795,9 +795,7 @@ namespace TCS
                     strcrcValue = string.Empty;
 
                     strNum = i.ToString("X2");
-                    // There is a literal "00" before the two value bytes from StrToByte, so this
-                    // frame carries one more data byte than SetWaitTime.
-                    strCmdData = strNum + " 06 00 0B 00 " + strTemp;
+                    strCmdData = strNum + " 06 00 0B " + strTemp;
                     strcrcValue = CRC.DataCRC(strCmdData);
                     strcrcValue = strcrcValue.ToUpper();
                     if (!string.IsNullOrEmpty(strcrcValue))
@@ -816,8 +814,7 @@ namespace TCS
         }
 
         /// <summary>
-        /// A single frame at address 00, queued twice, with the same extra "00" byte as
-        /// SetStandbyPercent.
+        /// A single frame at address 00, queued twice.
         /// </summary>
         public void SetSoftStartTime(string strTemp)
         {
@@ -825,7 +822,7 @@ namespace TCS
             {
                 string strCmdData = string.Empty;
                 string strcrcValue = string.Empty;
-                strCmdData = "00 06 00 04 00 " + strTemp;
+                strCmdData = "00 06 00 04 " + strTemp;
                 strcrcValue = CRC.DataCRC(strCmdData);
                 strcrcValue = strcrcValue.ToUpper();
                 if (!string.IsNullOrEmpty(strcrcValue))

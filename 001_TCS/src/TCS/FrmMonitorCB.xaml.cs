@@ -912,7 +912,7 @@ namespace TCS
                     }
                     // Only the break-detection order gets its CRC added here. The sensor type and
                     // unit orders are sent exactly as stored in SysSetting.
-                    setOrder = CRC.DataCRC(setOrder).ToUpper();
+                    setOrder = CRC.DataCRC("00" + setOrder).ToUpper();
                     Thread.Sleep(20);
                     _serialPortCtrl.SendData(setOrder); Thread.Sleep(20);
                     _serialPortCtrl.SendData(setOrder);

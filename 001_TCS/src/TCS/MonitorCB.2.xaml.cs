@@ -753,6 +753,8 @@ namespace TCS
                                        string strDataFile;//out
                                        string strTable;//out
                                        ExportExcel(out strDataFile, out strTable);
+                                       // The CSV copy goes into the DataFault folder that ExportExcel creates.
+                                       Exportcvs();
                                    }).Start();
                     }
                     else

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 
 namespace TCS.Common
 {
@@ -83,6 +86,16 @@ namespace TCS.Common
         #endregion
 
         #region 配置
+        // The product's options below are read from the program's appSettings, each under its field's name.
+        static SysSetting()
+        {
+            foreach (string key in ConfigurationManager.AppSettings.AllKeys)
+            {
+                FieldInfo field = typeof(SysSetting).GetField(key, BindingFlags.Public | BindingFlags.Static);
+                if (field != null)
+                    field.SetValue(null, Convert.ChangeType(ConfigurationManager.AppSettings[key], field.FieldType, CultureInfo.InvariantCulture));
+            }
+        }
         public static string SysLanuage = "en-us";
         public static string _SysLanuage = "E";
         public static bool _IsTestCom;

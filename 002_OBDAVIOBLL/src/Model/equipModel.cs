@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using TCS.Models;
 
 namespace TCS.Model
@@ -7,8 +8,23 @@ namespace TCS.Model
     /// One zone: the tb_equip columns (from equipDataModel) and the polling state kept beside
     /// them. Properties, because a reflection mapper and XAML bindings read them by name.
     /// </summary>
-    public class equipModel : equipDataModel
+    public class equipModel : equipDataModel, INotifyPropertyChanged
     {
+        // The zone tiles bind these; the polling thread sets them, so each change is announced.
+        public new string equipTempSet { get { return base.equipTempSet; } set { base.equipTempSet = value; OnPropertyChanged("equipTempSet"); } }
+        public new string equipTempCurrent { get { return base.equipTempCurrent; } set { base.equipTempCurrent = value; OnPropertyChanged("equipTempCurrent"); } }
+        public new string equipPercent { get { return base.equipPercent; } set { base.equipPercent = value; OnPropertyChanged("equipPercent"); } }
+        public new string equipElec { get { return base.equipElec; } set { base.equipElec = value; OnPropertyChanged("equipElec"); } }
+        public new string equipMode { get { return base.equipMode; } set { base.equipMode = value; OnPropertyChanged("equipMode"); } }
+        public new string equipStateOnOFF { get { return base.equipStateOnOFF; } set { base.equipStateOnOFF = value; OnPropertyChanged("equipStateOnOFF"); } }
+        public new string EquipErrorCode { get { return base.EquipErrorCode; } set { base.EquipErrorCode = value; OnPropertyChanged("EquipErrorCode"); } }
+        public event PropertyChangedEventHandler PropertyChanged;
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
         public int NoReponseNum { get; set; }                   //连续无响应次数
         public string equipMsg { get; set; }                    //最近一次应答帧
         public List<int> equipPercentList { get; set; } = new List<int>();   //漏胶检测百分比记录
@@ -32,11 +48,12 @@ namespace TCS.Model
     }
 
     /// <summary>
-    /// One mould slot of tb_ModelType (filled by column name).
+    /// One mould slot of tb_ModelType (filled by column name); the mould list shows ID and name.
     /// </summary>
     public class equipModelSave
     {
         public decimal ModelTypeID { get; set; }
+        public string ModelTypeName { get; set; }
     }
 
     /// <summary>
