@@ -14,21 +14,8 @@ using TCS.Model;
 using Xunit;
 
 // The data and protocol layer (002 TCS.BLL) as the program calls it.
-public class TcsDataTests : IDisposable
+public class TcsDataTests : FreshDatabase
 {
-    private readonly string _db = Path.Combine(Path.GetTempPath(), "tcs-" + Guid.NewGuid().ToString("N") + ".db");
-
-    public TcsDataTests()
-    {
-        SysSetting._connectionString = "Data Source=" + _db + ";Version=3;";
-        DbHelperSQLite.CreateDatabase();
-    }
-
-    public void Dispose()
-    {
-        File.Delete(_db);
-    }
-
     // The column-to-property copy of MonitorCB.DataEquipList: a column type that differs from the
     // property type throws here, as it would in MonitorCB's constructor.
     private static T[] Map<T>(DataSet ds) where T : new()

@@ -9,21 +9,8 @@ using TCS.DataOperate;
 using Xunit;
 
 // EquipOperator (001 TCS) on a database made from the shipped schema, called as the windows call it.
-public class TcsEquipOperatorTests : IDisposable
+public class TcsEquipOperatorTests : FreshDatabase
 {
-    private readonly string _db = Path.Combine(Path.GetTempPath(), "tcs-eo-" + Guid.NewGuid().ToString("N") + ".db");
-
-    public TcsEquipOperatorTests()
-    {
-        SysSetting._connectionString = "Data Source=" + _db + ";Version=3;";
-        DbHelperSQLite.CreateDatabase();
-    }
-
-    public void Dispose()
-    {
-        File.Delete(_db);
-    }
-
     [Fact]
     public void EquipSet_WrittenUnderASysSettingNameIsReadBackAndAnUnknownNameIsRefused()
     {

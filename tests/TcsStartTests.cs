@@ -10,25 +10,8 @@ using TCS.DataOperate;
 using Xunit;
 
 // The start of MonitorCB and the keypad of the zone page, through the program's own calls.
-public class TcsStartTests : IDisposable
+public class TcsStartTests : FreshDatabase
 {
-    private readonly string _db = Path.Combine(Path.GetTempPath(), "tcs-start-" + Guid.NewGuid().ToString("N") + ".db");
-
-    public TcsStartTests()
-    {
-        SysSetting._connectionString = "Data Source=" + _db + ";Version=3;";
-        DbHelperSQLite.CreateDatabase();
-        SysSetting.strSendBufferList.Clear();
-        SysSetting.strSendBufferListAllOrder.Clear();
-    }
-
-    public void Dispose()
-    {
-        SysSetting.strSendBufferList.Clear();
-        SysSetting.strSendBufferListAllOrder.Clear();
-        File.Delete(_db);
-    }
-
     [Fact]
     public void Start_ANewDatabaseHoldsTheSettingsTheConstructorReadsInTheFormItConverts()
     {
@@ -84,6 +67,25 @@ public class TcsStartTests : IDisposable
             fk.SetPercent(fk.StrToByte(fk.DataX2()));
         }
         Assert.Equal(new[] { "01 06 00 01 00 2D 18 17", "01 06 00 01 00 2D 18 17", "0C 06 00 01 00 2D 19 0A", "0C 06 00 01 00 2D 19 0A" }, SysSetting.strSendBufferList);
+    }
+
+    [Fact]
+    public void Keypad_StandbyPercentAndSoftStartAreQueuedAsOneRegisterWrites()
+    {
+        // The parameter page's boxes (TextBox_MouseDown): SureFunc's "SetStandbyPercent" case writes
+        // register 0B of zones 01 to 72, its "SetSoftStartTime" case register 04 at address 00.
+        using (FrmKeyboard fk = Type(new FrmKeyboard(new List<string>(), "SetStandbyPercent"), "30"))
+        {
+            fk.SetStandbyPercent(fk.StrToByte(fk.DataX2()));
+        }
+        using (FrmKeyboard fk = Type(new FrmKeyboard(new List<string>(), "SetSoftStartTime"), "3"))
+        {
+            fk.SetSoftStartTime(fk.StrToByte(fk.DataX2()));
+        }
+        Assert.Contains("01 06 00 0B 00 1E 78 00", SysSetting.strSendBufferList);
+        Assert.Contains("48 06 00 0B 00 1E 76 59", SysSetting.strSendBufferList);
+        Assert.Contains("00 06 00 04 00 03 89 DB", SysSetting.strSendBufferList);
+        Assert.Equal(2 * 73, SysSetting.strSendBufferList.Count);
     }
 
     // Presses the keypad's digit keys. OK (SureFunc) is left out: it refers to the WPF TCSMessageBox,
