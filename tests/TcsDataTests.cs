@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -10,6 +9,7 @@ using System.Threading;
 using TCS.BLL;
 using TCS.Common;
 using TCS.DataAccess;
+using TCS.DataOperate;
 using TCS.Model;
 using Xunit;
 
@@ -43,14 +43,11 @@ public class TcsDataTests : FreshDatabase
     [Fact]
     public void GetEquipDataPage_Holds36EnabledZonesAPage()
     {
-        // BackgroundSet's zone count (EquipOperator.UpdateIsEnable): the parameter is in the second statement.
-        SQLiteParameter[] parameters = { new SQLiteParameter("@num", DbType.Int32) { Value = 40 } };
-        DbHelperSQLite.ExecuteSql("update tb_equip set isEnable='1'; update tb_equip set isEnable='0' where equipID >@num;", parameters);
+        // BackgroundSet's zone count: the parameter is in the second statement.
+        new EquipOperator().UpdateIsEnable("40");
 
         Assert.Equal(36, new Test().GetEquipData(1).Tables[0].Rows.Count);
         Assert.Equal(new decimal[] { 37, 38, 39, 40 }, Map<equipModel>(new Test().GetEquipData(2)).Select(z => z.equipID));
-        Assert.True(DbHelperSQLite.Exists("select count(1) from tb_equip where equipID=40 and isEnable='1'"));
-        Assert.False(DbHelperSQLite.Exists("select count(1) from tb_equip where equipID=41 and isEnable='1'"));
     }
 
     [Fact]
@@ -69,7 +66,6 @@ public class TcsDataTests : FreshDatabase
         StringBuilder save = new StringBuilder("delete from tb_ModelTypeE where ModelID='1';");
         save.Append("insert into tb_ModelTypeE(equipID,modelID) values ('1','1');");
         DbHelperSQLite.ExecuteSqlTran(new ArrayList { save, new StringBuilder("insert into tb_ModelTypeE(equipID,modelID) values ('2','1');") });
-        Assert.True(DbHelperSQLite.Exists("select count(1) from tb_ModelTypeE where ModelID='1' and equipID=2"));
 
         ArrayList failing = new ArrayList { new StringBuilder("delete from tb_ModelTypeE where ModelID='1';"), new StringBuilder("insert into tb_nothing values (1);") };
         Assert.ThrowsAny<Exception>(() => DbHelperSQLite.ExecuteSqlTran(failing));

@@ -11,13 +11,13 @@ using System.Threading;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum AxisEnabled { Auto, True, False }
-    public enum DateTimeIntervalType { Auto, Number, Years, Months, Weeks, Days, Hours, Minutes, Seconds, Milliseconds, NotSet }
-    public enum ChartDashStyle { NotSet, Dash, DashDot, DashDotDot, Dot, Solid }
-    public enum GradientStyle { None, LeftRight, TopBottom }
-    public enum Docking { Top, Right, Bottom, Left }
-    public enum SeriesChartType { Line, FastLine, Spline }
-    public enum ChartValueType { Auto, Double, DateTime }
+    public enum AxisEnabled { Auto, True }
+    public enum DateTimeIntervalType { Auto, Months, Minutes }
+    public enum ChartDashStyle { NotSet, Dash, Solid }
+    public enum GradientStyle { None, TopBottom }
+    public enum Docking { Top }
+    public enum SeriesChartType { FastLine, Spline }
+    public enum ChartValueType { Auto, DateTime }
     public enum MarkerStyle { None }
 
     public class Chart : Control, ISupportInitialize
@@ -70,7 +70,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (xMax <= xMin) { xMin -= dates ? 1 / 1440.0 : 1; xMax += dates ? 1 / 1440.0 : 1; }
             yMin = points.Length == 0 ? 0 : points.Min(p => p.YValues[0]);
             yMax = points.Length == 0 ? 1 : points.Max(p => p.YValues[0]);
-            if (ChartAreas.Count > 0 && ChartAreas[0].AxisY.IsStartedFromZero) { yMin = Math.Min(yMin, 0); yMax = Math.Max(yMax, 0); }
             if (yMax <= yMin) { yMin -= 1; yMax += 1; }
             double step = Math.Pow(10, Math.Floor(Math.Log10((yMax - yMin) / Ticks)));
             step *= (yMax - yMin) / Ticks <= step ? 1 : (yMax - yMin) / Ticks <= 2 * step ? 2 : (yMax - yMin) / Ticks <= 5 * step ? 5 : 10;
@@ -110,10 +109,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     float x = plot.Left + plot.Width * i / Ticks, y = plot.Bottom - plot.Height * i / Ticks;
                     g.DrawLine(grid, x, plot.Top, x, plot.Bottom);
                     g.DrawLine(grid, plot.Left, y, plot.Right, y);
-                    if (area.AxisX.Enabled != AxisEnabled.False)
-                        g.DrawString(Label(area.AxisX, xMin + (xMax - xMin) * i / Ticks, dates), Font, text, x, plot.Bottom + 4, center);
-                    if (area.AxisY.Enabled != AxisEnabled.False)
-                        g.DrawString(Label(area.AxisY, yMin + (yMax - yMin) * i / Ticks, false), Font, text, plot.Left - 4, y, right);
+                    g.DrawString(Label(area.AxisX, xMin + (xMax - xMin) * i / Ticks, dates), Font, text, x, plot.Bottom + 4, center);
+                    g.DrawString(Label(area.AxisY, yMin + (yMax - yMin) * i / Ticks, false), Font, text, plot.Left - 4, y, right);
                 }
                 g.DrawString(area.AxisX.Title, Font, text, plot.Left + plot.Width / 2, plot.Bottom + 6 + Font.Height, center);
                 g.TranslateTransform(4, plot.Top + plot.Height / 2);
@@ -170,14 +167,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         private static DashStyle Dash(ChartDashStyle style)
         {
-            switch (style)
-            {
-                case ChartDashStyle.Dash: return DashStyle.Dash;
-                case ChartDashStyle.DashDot: return DashStyle.DashDot;
-                case ChartDashStyle.DashDotDot: return DashStyle.DashDotDot;
-                case ChartDashStyle.Dot: return DashStyle.Dot;
-                default: return DashStyle.Solid;
-            }
+            return style == ChartDashStyle.Dash ? DashStyle.Dash : DashStyle.Solid;
         }
     }
 
@@ -262,8 +252,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             LabelStyle = new LabelStyle();
             ScaleView = new AxisScaleView();
             ScrollBar = new AxisScrollBar();
-            LineWidth = 1;
-            IsStartedFromZero = true;
         }
 
         public AxisEnabled Enabled { get; set; }

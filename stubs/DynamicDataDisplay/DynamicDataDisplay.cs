@@ -33,7 +33,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 
         public LineGraph AddLineGraph<T>(EnumerableDataSource<T> source, Color color, double thickness, string description)
         {
-            LineGraph graph = new LineGraph(this, source.GetPoints, new Pen(new SolidColorBrush(color), thickness)) { Description = description };
+            LineGraph graph = new LineGraph(this, source.GetPoints, new Pen(new SolidColorBrush(color), thickness));
             source.DataChanged += (s, e) => InvalidateGraphs();
             Children.Add(graph);
             return graph;
@@ -69,8 +69,6 @@ namespace Microsoft.Research.DynamicDataDisplay
             Points = points;
             _pen = pen;
         }
-
-        public string Description { get; set; }
 
         protected override void OnRender(DrawingContext dc)
         {
@@ -144,7 +142,6 @@ namespace Microsoft.Research.DynamicDataDisplay.Common
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 
         public int Count { get; private set; }
-        public int Capacity { get { return _items.Length; } }
 
         public void Add(T item)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the HslCommunication library (not served by NuGet), written from its callers in
 // 001_TCS/src/Main/Modbus.cs: a small Modbus TCP client with only the members Modbus.cs calls.
 // Addresses are decimal, 0-based holding registers; 32-bit values use two registers, high word first (ABCD).
-// Failures come back as IsSuccess = false with a Message; nothing throws.
+// Failures come back as IsSuccess = false; nothing throws.
 using System;
 using System.Net.Sockets;
 
@@ -10,8 +10,6 @@ namespace HslCommunication
     public class OperateResult
     {
         public bool IsSuccess { get; set; }
-        public string Message { get; set; }
-        public int ErrorCode { get; set; }
     }
 
     public class OperateResult<T> : OperateResult
@@ -59,7 +57,7 @@ namespace HslCommunication.ModBus
         public OperateResult<ushort[]> ReadUInt16(string address, ushort length)
         {
             var reply = Request(address, 0x03, length, null);
-            if (!reply.IsSuccess) return Fail<ushort[]>(reply);
+            if (!reply.IsSuccess) return new OperateResult<ushort[]>();
             var values = new ushort[length];
             for (int i = 0; i < length; i++)
                 values[i] = (ushort)(reply.Content[2 + 2 * i] << 8 | reply.Content[3 + 2 * i]);
@@ -69,14 +67,14 @@ namespace HslCommunication.ModBus
         public OperateResult<ushort> ReadUInt16(string address)
         {
             var read = ReadUInt16(address, 1);
-            if (!read.IsSuccess) return Fail<ushort>(read);
+            if (!read.IsSuccess) return new OperateResult<ushort>();
             return new OperateResult<ushort> { IsSuccess = true, Content = read.Content[0] };
         }
 
         public OperateResult<float> ReadFloat(string address)
         {
             var read = ReadUInt16(address, 2);
-            if (!read.IsSuccess) return Fail<float>(read);
+            if (!read.IsSuccess) return new OperateResult<float>();
             uint bits = (uint)read.Content[0] << 16 | read.Content[1];
             return new OperateResult<float> { IsSuccess = true, Content = BitConverter.ToSingle(BitConverter.GetBytes(bits), 0) };
         }
@@ -104,7 +102,7 @@ namespace HslCommunication.ModBus
         {
             ushort start;
             if (!ushort.TryParse(address, out start))
-                return new OperateResult<byte[]> { ErrorCode = -1, Message = "Address format error: " + address };
+                return new OperateResult<byte[]>();
             int extra = values == null ? 0 : 1 + 2 * values.Length;
             var frame = new byte[12 + extra];
             lock (sync)
@@ -114,7 +112,7 @@ namespace HslCommunication.ModBus
                     if (socket == null)
                     {
                         var connect = Connect();
-                        if (!connect.IsSuccess) return Fail<byte[]>(connect);
+                        if (!connect.IsSuccess) return new OperateResult<byte[]>();
                     }
                     transactionId++;
                     frame[0] = (byte)(transactionId >> 8); frame[1] = (byte)transactionId;
@@ -138,18 +136,16 @@ namespace HslCommunication.ModBus
                     if (head[0] != frame[0] || head[1] != frame[1] || pdu.Length < 2)
                         throw new InvalidOperationException("Unexpected reply");
                     if (pdu[0] == (function | 0x80))
-                        return new OperateResult<byte[]> { ErrorCode = pdu[1], Message = "Modbus exception code " + pdu[1] };
+                        return new OperateResult<byte[]>();
                     int expected = function == 0x03 ? 2 + 2 * word : 5;
                     if (pdu[0] != function || pdu.Length < expected || (function == 0x03 && pdu[1] != 2 * word))
                         throw new InvalidOperationException("Short or malformed reply");
                     return new OperateResult<byte[]> { IsSuccess = true, Content = pdu };
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     Close();
-                    var socketError = ex as SocketException;
-                    bool timedOut = socketError != null && (socketError.SocketErrorCode == SocketError.TimedOut || socketError.SocketErrorCode == SocketError.WouldBlock);
-                    return new OperateResult<byte[]> { ErrorCode = -1, Message = timedOut ? "No reply within " + ReceiveTimeOut + " ms" : ex.Message };
+                    return new OperateResult<byte[]>();
                 }
                 finally
                 {
@@ -167,7 +163,7 @@ namespace HslCommunication.ModBus
                 if (!pending.AsyncWaitHandle.WaitOne(ConnectTimeOut))
                 {
                     s.Close();
-                    return new OperateResult { ErrorCode = -1, Message = "Connect timed out: " + ipAddress + ":" + port };
+                    return new OperateResult();
                 }
                 s.EndConnect(pending);
                 s.NoDelay = true;
@@ -176,10 +172,10 @@ namespace HslCommunication.ModBus
                 socket = s;
                 return new OperateResult { IsSuccess = true };
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s.Close();
-                return new OperateResult { ErrorCode = -1, Message = ex.Message };
+                return new OperateResult();
             }
         }
 
@@ -200,11 +196,6 @@ namespace HslCommunication.ModBus
         {
             if (socket != null) socket.Close();
             socket = null;
-        }
-
-        private static OperateResult<T> Fail<T>(OperateResult failed)
-        {
-            return new OperateResult<T> { ErrorCode = failed.ErrorCode, Message = failed.Message };
         }
     }
 }

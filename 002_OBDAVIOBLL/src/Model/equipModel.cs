@@ -32,8 +32,10 @@ namespace TCS.Model
         public int equipPercentRefPre { get; set; }
         public int equipValueGreaterThanRefCount { get; set; }
         public decimal equipTempSetSubCurrent { get; set; }     //设定温度-现场温度
-        public string equipVoltagePV { get; set; }
-        public string equipVoltageSV { get; set; }
+        // The voltage windows bind these and their polling threads set them.
+        private string _equipVoltagePV, _equipVoltageSV;
+        public string equipVoltagePV { get { return _equipVoltagePV; } set { _equipVoltagePV = value; OnPropertyChanged("equipVoltagePV"); } }
+        public string equipVoltageSV { get { return _equipVoltageSV; } set { _equipVoltageSV = value; OnPropertyChanged("equipVoltageSV"); } }
     }
 
     /// <summary>
