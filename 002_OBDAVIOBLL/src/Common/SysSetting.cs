@@ -60,8 +60,9 @@ namespace TCS.Common
         #endregion
 
         #region 发送队列
-        public static List<string> strSendBufferList = new List<string>();
-        public static List<string> strSendBufferListAllOrder = new List<string>();
+        // The UI, polling and mould-export threads add and remove at once, so each call takes the collection's lock.
+        public static SynchronizedCollection<string> strSendBufferList = new SynchronizedCollection<string>();
+        public static SynchronizedCollection<string> strSendBufferListAllOrder = new SynchronizedCollection<string>();
         #endregion
 
         #region 从数据库读出的设定
