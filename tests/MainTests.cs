@@ -149,11 +149,11 @@ public class MainTests
         using (var ui = new Ui())
         {
             ui.Connect();
-            ui.Dev.Write("9768", (ushort)0); ui.Dev.Write("52306", 0f); ui.Dev.Write("52308", 0u);
+            ui.Dev.Write("9768", (ushort)0); ui.Dev.Write("9776", (ushort)5); ui.Dev.Write("52306", 0f); ui.Dev.Write("52308", 0u);
             for (int i = 0; i < 17; i++)
                 ui.Grid.Rows.Add((20 + i).ToString(), i % 2 == 1 ? "Speed" : "Time", i % 2 == 1 ? "1.5" : "30");
             ui.Click("btnRun", "Run OK");
-            Assert.Equal(new ushort[] { 2, 1, 15, 2, 2, 0 }, new[] { ui.U16("8336"), ui.U16("8344"), ui.U16("8346"), ui.U16("9768"), ui.U16("23"), ui.U16("273") });
+            Assert.Equal(new ushort[] { 2, 1, 15, 2, 0, 2, 0 }, new[] { ui.U16("8336"), ui.U16("8344"), ui.U16("8346"), ui.U16("9768"), ui.U16("9776"), ui.U16("23"), ui.U16("273") });
             Assert.Equal(new[] { 20f, 21f, 36f }, new[] { ui.F32("49442"), ui.F32("49458"), ui.F32("52306") });
             Assert.Equal(new uint[] { 30, 30 }, new[] { Read32(ui, "49444"), Read32(ui, "52308") });
         }

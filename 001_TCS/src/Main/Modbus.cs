@@ -323,10 +323,16 @@ namespace Main {
                 }
             }
             // After the loop, a holds the last segment's unshifted mode address, and this zeroes
-            // the next one. With an empty list a stays 0 and the write goes to address 8.
-            if ((a + 8) < 9832)
+            // the next one, moved into the second block like the segments from i = 16. With an
+            // empty list a stays 0 and the write goes to address 8.
+            a += 8;
+            if (a > 8456)
             {
-                WriteData((a + 8).ToString(), 0);//解决配投程序不能完全配方执行多个DJ
+                a += 1304;
+            }
+            if (a < 9832)
+            {
+                WriteData(a.ToString(), 0);//解决配投程序不能完全配方执行多个DJ
             }
             // Run mode and start are written only after every segment has been sent.
             WriteData("23", 2);

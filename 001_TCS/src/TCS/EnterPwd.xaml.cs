@@ -15,6 +15,8 @@ namespace TCS
         public EnterPwd()
         {
             InitializeComponent();
+            // A box closed without the right password leaves bReset false.
+            MonitorCB.bReset = false;
             this.Title = Application.Current.Resources["Pleaseinputpassword"].ToString();
             lblTitle.Content = Application.Current.Resources["Passwordforadmin"].ToString();
             btnCancel.Content = Application.Current.Resources["Back"].ToString();
@@ -121,8 +123,8 @@ namespace TCS
             // wrong entry keeps the window open and shows the error text.
             if (pwdBox.Password.Trim() == "68")
             {
-                // MonitorCB.bReset is the result the caller reads after this dialog closes. Every
-                // exit path sets it.
+                // MonitorCB.bReset is the result the caller reads after this dialog closes. The
+                // constructor sets it false, so only this path leaves it true.
                 MonitorCB.bReset = true;
                 this.Close();
             }

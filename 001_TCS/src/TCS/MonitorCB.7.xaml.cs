@@ -71,6 +71,7 @@ namespace TCS
             try
             {
                 _equipTroubleAllOCList.Clear();
+                EquipTroubleList.ItemsSource = _equipTroubleAllOCList.OrderBy(m => m.EquipID);
             }
             catch (Exception ex)
             {

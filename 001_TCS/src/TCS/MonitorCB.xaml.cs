@@ -207,6 +207,10 @@ namespace TCS
             iSleepReceived = SysSetting._SleepReceived;
 
             EquipOperator.GetSysBackPic(out strSysPicFileName);
+            if (System.IO.File.Exists(strSysPicFileName))
+            {
+                this.Background = new ImageBrush(new System.Windows.Media.Imaging.BitmapImage(new Uri(strSysPicFileName, UriKind.Absolute)));
+            }
             Shell.WriteLine("{0}：{1}", "注意", "即将接收信息" + HostReceivedData);
             // Both serial ports are opened before the lists and pages are built, so data can
             // arrive before the zone list is filled.

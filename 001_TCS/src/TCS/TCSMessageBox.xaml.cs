@@ -26,6 +26,8 @@ namespace TCS
         {
             // Must run first: the named controls used below are only created here.
             InitializeComponent();
+            // A box closed without either button counts as Cancel.
+            MonitorCB._bOK = false;
 
             // Confirmation keys show both buttons, so the caller can tell OK (true) from Cancel
             // (false). Informational keys hide btnSurePwd and relabel btnCancel as OK. For those
@@ -311,9 +313,8 @@ namespace TCS
         /// </summary>
         private void btnSurePwd_Click(object sender, RoutedEventArgs e)
         {
-            // This is a static value shared across dialogs. It only changes when one of the two
-            // buttons is clicked, so after a frame close it still holds the previous dialog's
-            // result.
+            // This is a static value shared across dialogs. Each new box resets it to false, so
+            // after a frame close it reads as Cancel.
             MonitorCB._bOK = true;
             bOK = true;
             // Close ends ShowDialog, so both results must be assigned before this line.
