@@ -222,6 +222,14 @@ public class MainTests
             sp.button2.PerformClick();
             yes.Dispose();
             Assert.Equal(0, sp.T_SP.Series["PV"].Points.Count + sp.T_SP.Series["SV"].Points.Count);
+
+            // Closing the window ends its sampling even while the curve runs.
+            WrData.Instance.Status = true;
+            sp.UpdateData();
+            sp.Close();
+            end = DateTime.Now.AddSeconds(1.5);
+            ui.Wait(() => DateTime.Now > end);
+            Assert.False((bool)typeof(SetPoint).GetField("tf", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sp));
         }
     }
 
@@ -247,6 +255,14 @@ public class MainTests
             ui.Click("btnDelete");
             Assert.False(File.Exists("UserData/Recipe/P1.CSV"));
             Assert.DoesNotContain("P1", name.Items.Cast<string>());
+
+            // A folder in the program's place: the save says it failed, and Delete removes the folder.
+            Directory.CreateDirectory("UserData/Recipe/P3.CSV");
+            name.Text = "P3";
+            ui.Click("btnSave", "Save failed");
+            name.Text = "P3";
+            ui.Click("btnDelete");
+            Assert.False(Directory.Exists("UserData/Recipe/P3.CSV"));
         }
     }
 
@@ -270,6 +286,7 @@ public class MainTests
             var modbus = typeof(Form1).GetField("modbus", priv).GetValue(ui.Form);
             typeof(Modbus).GetField("modbus", priv).SetValue(modbus, new ModbusTcpNet("127.0.0.1", port, 1));
             ui.Click("btnConnect", "Connect failed");
+            Assert.False(((Modbus)modbus).ReadStatus());
         }
     }
 

@@ -279,11 +279,11 @@ namespace TCS.BLL
         
 
         /// <summary>
-        /// The finalizer passes true, so it disposes _globalConnection even during finalization.
+        /// The finalizer passes false: the connection may already have been finalized itself.
         /// </summary>
         ~SQLiteMemoryManager()
         {
-            Dispose(true);
+            Dispose(false);
         }
         public void Dispose()
         {

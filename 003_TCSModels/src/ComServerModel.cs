@@ -5,7 +5,7 @@ namespace TCS.Models
 {
     // 串口服务器模型
     [Serializable]
-    public class ComServerModel : BaseModel
+    public class ComServerModel : BaseModel, INotifyPropertyChanged
     {
         /// <summary>
         /// Fields are public, so writing them directly skips the PropertyChanged notification that
@@ -148,10 +148,6 @@ namespace TCS.Models
             }
         }
 
-        /// <summary>
-        /// The class does not declare INotifyPropertyChanged, so binding code that looks for that
-        /// interface will not see this event.
-        /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
     }
 }

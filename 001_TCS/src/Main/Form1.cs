@@ -158,7 +158,15 @@ namespace Main {
             listView1.Items.Clear();
             for (int i = 0; i < p[0].Count; i++)
                 listView1.Items.Add(new ListViewItem(new[] { (i + 1).ToString(), p[0][i], p[1][i], p[2][i] }));
-            UserData.Instance().SaveListViewToCSv(ProgramPath(), listView1);
+            try
+            {
+                UserData.Instance().SaveListViewToCSv(ProgramPath(), listView1);
+                lblMsg.Text = "Save OK";
+            }
+            catch (Exception)
+            {
+                lblMsg.Text = "Save failed";
+            }
             UserData.bindAllFiles(programDir, cmbProgram);
         }
 

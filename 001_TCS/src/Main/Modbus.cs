@@ -205,9 +205,9 @@ namespace Main {
         public bool ReadStatus()
         {
 
-            // When the read fails, ReadData returns null and indexing it throws instead of
-            // returning false.
-            if (ReadData("273", 1)[0] == 0)
+            // A failed read (ReadData gives null) counts as not automatic.
+            UInt16[] status = ReadData("273", 1);
+            if (status != null && status[0] == 0)
                 return true;
             else
                 return false;

@@ -48,6 +48,7 @@ namespace Main {
         {
             tf = true;
             System.Threading.Thread oThread = new System.Threading.Thread(new System.Threading.ThreadStart(ReadT));
+            oThread.IsBackground = true;
             oThread.Start();
         }
 
@@ -56,25 +57,32 @@ namespace Main {
         /// </summary>
         public void ReadT()
         {
-            // The loop stops once WrData.Instance.Status reads false, which is checked after every
-            // sample. Exceptions are swallowed, and a throw before Sleep skips the one-second
-            // pause.
+            // The loop stops once WrData.Instance.Status reads false or the window is gone, which
+            // is checked after every sample. Exceptions are swallowed; the one-second pause follows
+            // every sample, failed or not.
             while (tf)
             {
                 try
                 {
-                    // Suspending updates lets both points be added before either series redraws.
-                    // Each point takes its own DateTime.Now.
-                    T_SP.Series.SuspendUpdates();
-                    T_SP.Series["SV"].Points.AddXY(System.DateTime.Now.ToOADate(), SetS);
-                    T_SP.Series["PV"].Points.AddXY(System.DateTime.Now.ToOADate(), SetPV);
-                    T_SP.Series.ResumeUpdates();
-                    tf = WrData.Instance.Status;
-                    Thread.Sleep(1000);
+                    // The points are added on the window's thread, which also paints, hovers and
+                    // clears the chart. Suspending updates lets both points be added before either
+                    // series redraws. Each point takes its own DateTime.Now.
+                    T_SP.Invoke((Action)(() =>
+                    {
+                        T_SP.Series.SuspendUpdates();
+                        T_SP.Series["SV"].Points.AddXY(System.DateTime.Now.ToOADate(), SetS);
+                        T_SP.Series["PV"].Points.AddXY(System.DateTime.Now.ToOADate(), SetPV);
+                        T_SP.Series.ResumeUpdates();
+                    }));
                 }
                 catch (Exception)
                 {
 
+                }
+                finally
+                {
+                    tf = WrData.Instance.Status && !IsDisposed;
+                    Thread.Sleep(1000);
                 }
             }
         }

@@ -33,17 +33,19 @@ namespace Main {
             string a = Environment.CurrentDirectory + "\\UserData\\Config\\config.txt";
             if (System.IO.File.Exists(a))
             {
-                StreamReader reader = new StreamReader(a, System.Text.Encoding.Default);
-                string str;
-                while ((str = reader.ReadLine()) != null)
+                using (StreamReader reader = new StreamReader(a, System.Text.Encoding.Default))
                 {
-                    if (str == "0")
+                    string str;
+                    while ((str = reader.ReadLine()) != null)
                     {
-                        conf[0] = true;
-                    }
-                    if (str == "Chinese")
-                    {
-                        conf[1] = true;
+                        if (str == "0")
+                        {
+                            conf[0] = true;
+                        }
+                        if (str == "Chinese")
+                        {
+                            conf[1] = true;
+                        }
                     }
                 }
             }
@@ -88,7 +90,8 @@ namespace Main {
             }
             catch (Exception)
             {
-
+                // The caller is told: a list that could not be written is not saved.
+                throw;
             }
         }
         #endregion
@@ -141,9 +144,9 @@ namespace Main {
         #region 删除路径下的文件或文件夹
         public void Delete(string path)
         {
-            if (System.IO.File.Exists(path))
+            if (System.IO.File.Exists(path) || Directory.Exists(path))
             {
-                if (System.IO.File.GetAttributes(path) == System.IO.FileAttributes.Directory)
+                if ((System.IO.File.GetAttributes(path) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
                     Directory.Delete(path, true);
                 else
                     System.IO.File.Delete(path);

@@ -131,7 +131,7 @@ namespace TCS
             {
                 Microsoft.Win32.OpenFileDialog openDialog = new Microsoft.Win32.OpenFileDialog();
                 openDialog.Title = "please select picture……";
-                openDialog.Filter = "Image File|*.jepg;*.jpg;*.png";
+                openDialog.Filter = "Image File|*.jpeg;*.jpg;*.png";
                 openDialog.Multiselect = false;
                 bool? blResult = openDialog.ShowDialog();
                 if (blResult == true)
@@ -287,12 +287,16 @@ namespace TCS
                         //提示修改COM参数失败  TCSMessageBox ModifyCOMF
                         TCSMessageBox messageBox1 = new TCSMessageBox("ModifyCOMF", "");
                         messageBox1.ShowDialog();
+                    // The stored port is unchanged, so the port closed above opens again.
+                    OpenComm(out opencommsg);
                 }
             }
             catch (Exception ex)
             {
                 TCSMessageBox messageBox = new TCSMessageBox("ModifyCOMF", "");
                 messageBox.ShowDialog();
+                string reopenmsg;
+                OpenComm(out reopenmsg);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Input;
@@ -119,9 +120,10 @@ namespace TCS
         private void btnSurePwd_Click(object sender, RoutedEventArgs e)
         {
             
-            // Only an exact match after trimming sets the reset flag and closes the window. A
-            // wrong entry keeps the window open and shows the error text.
-            if (pwdBox.Password.Trim() == "68")
+            // Only an exact match, after trimming, with the AdminPassword setting in App.config sets
+            // the reset flag and closes the window. A wrong entry keeps the window open and shows
+            // the error text.
+            if (pwdBox.Password.Trim() == ConfigurationManager.AppSettings["AdminPassword"])
             {
                 // MonitorCB.bReset is the result the caller reads after this dialog closes. The
                 // constructor sets it false, so only this path leaves it true.

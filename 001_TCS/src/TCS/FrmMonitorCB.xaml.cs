@@ -957,8 +957,9 @@ namespace TCS
                 }
                 #endregion
             }
-            catch
+            catch (Exception ex)
             {
+                _log.Error(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 

@@ -260,10 +260,8 @@ namespace TCS
                         EquipInfo.equipID = i;
                         _equipVoltageSequenceAllOCList.Add(EquipInfo);
                     }
-                    // The CVS lists are bound to the temperature-sequence collection, not to the
-                    // voltage list filled above.
-                    listCtrlVoltageSequence.DataContext = _equipTempSequenceAllOCList;     //绑定数据
-                    listCtrlVoltageSequenceID.DataContext = _equipTempSequenceAllOCList;   //绑定数据
+                    listCtrlVoltageSequence.DataContext = _equipVoltageSequenceAllOCList;     //绑定数据
+                    listCtrlVoltageSequenceID.DataContext = _equipVoltageSequenceAllOCList;   //绑定数据
                     break;
             }
         }

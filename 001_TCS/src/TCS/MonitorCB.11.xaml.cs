@@ -243,11 +243,12 @@ namespace TCS
             }
             string[] newValue = strData.Split(' ');
 
-            // This loop reads the set-time tokens into equipTimeS4 for all 32 channels and does
-            // not check the disabled labels.
+            // This loop reads the set and actual time tokens into equipTimeS4Set and equipTimeS4
+            // for all 32 channels and does not check the disabled labels.
             for (int i = 0; i < 32; i++)
             {
-                _equipTempSequenceAllOCList[i].equipTimeS4 = (TCS.Common.Common.GetHexToValue(newValue[3 + 4 * i] + newValue[4 + 4 * i]) / 10.0).ToString();//转换为10进制
+                _equipTempSequenceAllOCList[i].equipTimeS4Set = (TCS.Common.Common.GetHexToValue(newValue[3 + 4 * i] + newValue[4 + 4 * i]) / 10.0).ToString();//转换为10进制
+                _equipTempSequenceAllOCList[i].equipTimeS4 = (TCS.Common.Common.GetHexToValue(newValue[5 + 4 * i] + newValue[6 + 4 * i]) / 10.0).ToString();//转换为10进制
             }
         }
 
@@ -474,11 +475,11 @@ namespace TCS
                         }
                         else if (_CurrentLanuage == "S")
                         {
-                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "四段" : "两段";
+                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "Cuatro" : "Dos";
                         }
                         else 
                         {
-                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "Cuatro" : "Dos";
+                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "Four" : "Two";
                         }
                         _equipTempSequenceAllOCList[i].equipTimeModel = (newValue[6].ToString() == "01") ? "B" : "A";
                         _equipTempSequenceAllOCList[i].equipSignalState = (newValue[8].ToString() == "01") ? "有信号" : "无信号";
@@ -593,11 +594,11 @@ namespace TCS
                         }
                         else if (_CurrentLanuage == "S")
                         {
-                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "四段" : "两段";
+                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "Cuatro" : "Dos";
                         }
                         else
                         {
-                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "Cuatro" : "Dos";
+                            _equipTempSequenceAllOCList[i].equipSegment = (newValue[4].ToString() == "01") ? "Four" : "Two";
                         }
                         // In this layout the signal state is at token 6, not token 8, and it is
                         // one value shared by every channel.
@@ -1056,8 +1057,9 @@ namespace TCS
                 fs1.Flush();
                 fs1.Close();
             }
-            catch
+            catch (Exception ex)
             {
+                _log.Error(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
         /// <summary>

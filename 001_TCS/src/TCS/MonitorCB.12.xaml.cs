@@ -104,7 +104,7 @@ namespace TCS
                 {
                     item.IsChecked = false; //取消选中设备ID
                 }
-                listCtrlTempSequenceID.UnselectAll();
+                listCtrlVoltageSequenceID.UnselectAll();
             }
         }
         /// <summary>
@@ -328,6 +328,9 @@ namespace TCS
                 {
                     SysSetting.isAdminUser = false;
                     btn_Admin.Content = Application.Current.Resources["NormalUser"].ToString();
+                    // The session's timer ends with it, so it cannot expire a later session.
+                    if (AdminOperationTimer != null)
+                        AdminOperationTimer.Stop();
                 }
             }
         }
@@ -340,8 +343,9 @@ namespace TCS
                 SysSetting.isAdminUser = false;
                 btn_Admin.Content = Application.Current.Resources["NormalUser"].ToString();
 
-                // With the handler removed, later ticks do nothing, so the expiry runs once.
+                // The timer is stopped and its handler removed, so the expiry runs once.
                 AdminOperationTimer.Tick -= new EventHandler(AdminOperationTimer_Tick);
+                AdminOperationTimer.Stop();
             }
         }
 

@@ -83,9 +83,10 @@ namespace TCS
             //添加条件 数据较短 判断长度 低于8
             if (buf.Length < 8)
             {
-                // HostReceivedsTwo lives across events; it is emptied only after a joined frame
-                // passes the CRC check.
-                HostReceivedsTwo += HostReceiveds.Trim();
+                // HostReceivedsTwo lives across events; it is emptied after a joined frame passes
+                // the CRC check, or fails it with 8 bytes or more. Each piece keeps its trailing
+                // space, so the bytes of two pieces stay apart.
+                HostReceivedsTwo += HostReceiveds;
                 if (!string.IsNullOrEmpty(HostReceivedsTwo.Trim()))
                 {
                     //CRC校验
@@ -93,8 +94,10 @@ namespace TCS
                     {
                         Shell.WriteLine("{0}：{1}", "错误", "小于8接收 接收数据CRC错误，清空接收" + HostReceivedData);
                         // On a failed check the short pieces stay in HostReceivedsTwo, so the next
-                        // short read is appended to them.
+                        // short read is appended to them, until they make a whole frame's length.
                         HostReceivedData = string.Empty;
+                        if (HostReceivedsTwo.Trim().Split(' ').Length >= 8)
+                            HostReceivedsTwo = string.Empty;
 
                     }
                     else
@@ -866,10 +869,9 @@ namespace TCS
         {
             DataSet ds = _ts.GetEquipModelData();
             _equipAllModelSave = this.DataEquipList<equipModelSave>(ds);
+            _equipAllModelSaveOCList.Clear();
             _equipAllModelSave.ForEach(p =>
             {
-                // Items are appended without clearing, so each call adds the full list again to
-                // _equipAllModelSaveOCList.
                 _equipAllModelSaveOCList.Add(p);
             });
             // Same 36-per-page window as the zone list, keyed on ModelTypeID.
@@ -972,8 +974,9 @@ namespace TCS
                     workbook.SaveCopyAs(sFileName);
                     return;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    _log.Error(ex.Message + "\r\n" + ex.StackTrace);
                     strDataFile = string.Empty;
                     strTable = string.Empty;
                     return;

@@ -79,7 +79,7 @@ namespace TCS
                         range.Font.Size = 14;
                         range.HorizontalAlignment = Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter;
                         range.VerticalAlignment = Microsoft.Office.Interop.Excel.XlVAlign.xlVAlignCenter;
-                        sb.Append("<td bgcolor=\"#6ab3f0\"> --</td>\r\n");
+                        sb.Append("<td bgcolor=\"#6ab3f0\">" + new string[] { "组 号", "故障编号", "故障内容", "故障时间" }[i] + "</td>\r\n");
                     }
                     sb.Append("</tr>\r\n");
                     xlsRow++;
@@ -103,7 +103,7 @@ namespace TCS
                                     worksheet.Cells[xlsRow + r, xlsCol + i] = _equipTroubleAllOCList[r].TroubleTime.ToString();                                    
                                     break;
                             }
-                            sb.Append("<td >" + _equipTroubleAllOCList[r].ToString() + "</td>\r\n");                            
+                            sb.Append("<td >" + new string[] { _equipTroubleAllOCList[r].EquipID.ToString(), _equipTroubleAllOCList[r].TroubleKind, _equipTroubleAllOCList[r].TroubleContent, _equipTroubleAllOCList[r].TroubleTime }[i] + "</td>\r\n");                            
                         }
                         sb.Append("</tr>\r\n");
                     }
@@ -186,8 +186,7 @@ namespace TCS
                 //写入数值
                 for (int r = 0; r < _equipTroubleAllOCList.Count; r++)
                 {
-                    // Each record is preceded and followed by a line break, so records end up
-                    // separated by an empty line.
+                    // Each record is preceded by a line break, which ends the line before it.
                     sb.Append("\r\n");
                     for (int i = 0; i < 4; i++)
                     {
@@ -203,19 +202,17 @@ namespace TCS
                                 break;
                         }
                     }
-                    sb.Append("\r\n");
                 }
-                // Same DataFault folder and one-second stamp as the spreadsheet export. The
-                // extension written here is ".cvs".
-                string fileSaveUri = Environment.CurrentDirectory + @"\" + @"DataFault\" + @"Data" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".cvs"; ;
+                // Same DataFault folder and one-second stamp as the spreadsheet export.
+                string fileSaveUri = Environment.CurrentDirectory + @"\" + @"DataFault\" + @"Data" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv"; ;
                 // FileMode.Create replaces a file with the same stamp instead of failing as the
                 // spreadsheet export does.
                 using (FileStream fs = new FileStream(fileSaveUri, FileMode.Create))
                 {
                     string str = sb.ToString();
-                    // Encoding.UTF32.GetBytes writes four bytes per character with no byte-order
-                    // mark. A reader has to be told the encoding.
-                    byte[] bufferUTF = System.Text.Encoding.UTF32.GetBytes(str);
+                    // UTF-8 with its byte-order mark, which spreadsheet and text tools recognise.
+                    byte[] bufferUTF = System.Text.Encoding.UTF8.GetBytes(str);
+                    fs.Write(System.Text.Encoding.UTF8.GetPreamble(), 0, 3);
                     fs.Write(bufferUTF, 0, bufferUTF.Length);
                 }
             }

@@ -617,49 +617,55 @@ namespace TCS
                             {
                                 if (!string.IsNullOrEmpty(HostReceivedData))
                                 {
-                                    // HostReceivedData must be at least five characters long.
-                                    // Characters 0-1 are taken as the hex zone address and
-                                    // characters 3-4 as the function field. A function of "03" is
-                                    // answered here from cached zone data; anything else is
-                                    // forwarded to the hardware.
-                                    if (HostReceivedData.Substring(3, 2) == "03")
+                                    try
                                     {
-                                        // The host address is 1-based and indexes _equipAllOCList
-                                        // as address - 1, so it must lie between 1 and Count. For
-                                        // example, "05" selects element 4.
-                                        int str = Common.Common.GetHexToValue(HostReceivedData.Substring(0, 2));
-                                        // A zone that has never produced a cached reply gets a
-                                        // reply with the same address and all-zero data, so the
-                                        // host still receives a frame.
-                                        if (string.IsNullOrEmpty(_equipAllOCList[str - 1].equipMsg))
+                                        // HostReceivedData must be at least five characters long.
+                                        // Characters 0-1 are taken as the hex zone address and
+                                        // characters 3-4 as the function field. A function of "03" is
+                                        // answered here from cached zone data; anything else is
+                                        // forwarded to the hardware.
+                                        if (HostReceivedData.Substring(3, 2) == "03")
                                         {
-                                            _serialPortCtrl_SendGerman.SendData(CRC.DataCRC(str.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
-                                            Shell.WriteLine("{0}：{1}", "Response", "03 Data Response empty to u：" + CRC.DataCRC(str.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
+                                            // The host address is 1-based and indexes _equipAllOCList
+                                            // as address - 1, so it must lie between 1 and Count. For
+                                            // example, "05" selects element 4.
+                                            int str = Common.Common.GetHexToValue(HostReceivedData.Substring(0, 2));
+                                            // A zone that has never produced a cached reply gets a
+                                            // reply with the same address and all-zero data, so the
+                                            // host still receives a frame.
+                                            if (string.IsNullOrEmpty(_equipAllOCList[str - 1].equipMsg))
+                                            {
+                                                _serialPortCtrl_SendGerman.SendData(CRC.DataCRC(str.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
+                                                Shell.WriteLine("{0}：{1}", "Response", "03 Data Response empty to u：" + CRC.DataCRC(str.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
+                                            }
+                                            else
+                                            {
+                                                _serialPortCtrl_SendGerman.SendData(_equipAllOCList[str - 1].equipMsg);
+                                                Shell.WriteLine("{0}：{1}", "Response", "03 Data Response to u：" + _equipAllOCList[str - 1].equipMsg);
+                                            }
                                         }
                                         else
                                         {
-                                            _serialPortCtrl_SendGerman.SendData(_equipAllOCList[str - 1].equipMsg);
-                                            Shell.WriteLine("{0}：{1}", "Response", "03 Data Response to u：" + _equipAllOCList[str - 1].equipMsg);
+                                            // Any other host request is written to the zone bus and
+                                            // echoed back to the host port. The zone's answer is then
+                                            // read after _SleepTime2 milliseconds.
+                                            _serialPortCtrl.SendData(HostReceivedData.Trim());
+                                            _serialPortCtrl_SendGerman.SendData(HostReceivedData.Trim());
+                                            Shell.WriteLine("{0}：{1}", "Trans", "I Response to u：" + HostReceivedData);
+                                            Shell.WriteLine("{0}：{1}", "Send", "I Send to hardware：" + HostReceivedData);
+                                            Thread.Sleep(SysSetting._SleepTime2);
+                                            strReceiveData = _serialPortCtrl.ReceiveData().Trim();
+                                            Shell.WriteLine("{0}：{1}", "Received", "I Received：" + strReceiveData);
                                         }
                                     }
-                                    else
+                                    finally
                                     {
-                                        // Any other host request is written to the zone bus and
-                                        // echoed back to the host port. The zone's answer is then
-                                        // read after _SleepTime2 milliseconds.
-                                        _serialPortCtrl.SendData(HostReceivedData.Trim());
-                                        _serialPortCtrl_SendGerman.SendData(HostReceivedData.Trim());
-                                        Shell.WriteLine("{0}：{1}", "Trans", "I Response to u：" + HostReceivedData);
-                                        Shell.WriteLine("{0}：{1}", "Send", "I Send to hardware：" + HostReceivedData);
-                                        Thread.Sleep(SysSetting._SleepTime2);
-                                        strReceiveData = _serialPortCtrl.ReceiveData().Trim();
-                                        Shell.WriteLine("{0}：{1}", "Received", "I Received：" + strReceiveData);
+                                        // The request is cleared once it has been handled, or has
+                                        // failed, so each host request is served only once. It is
+                                        // checked again before every zone in the loop.
+                                        HostReceivedData = string.Empty;
+                                        Shell.WriteLine("{0}：{1}", "注意", "Host Data Clear：" + HostReceivedData);
                                     }
-                                    // The request is cleared once it has been handled, so each
-                                    // host request is served only once. It is checked again before
-                                    // every zone in the loop.
-                                    HostReceivedData = string.Empty;
-                                    Shell.WriteLine("{0}：{1}", "注意", "Host Data Clear：" + HostReceivedData);
                                 }
                             }
                             //发送设置命令
@@ -678,6 +684,8 @@ namespace TCS
                                             Thread.Sleep(15);
                                             strReceiveData = _serialPortCtrl.ReceiveData();
                                             SysSetting.strSendBufferList.Remove(strSendBuffer);
+                                            // The next command has moved into this place.
+                                            t--;
                                             // The first two characters of each queued command are
                                             // its address. Addresses 00 and FF are not single
                                             // zones, so only real zone addresses get a read-back
@@ -737,6 +745,8 @@ namespace TCS
                                             Thread.Sleep(15);
                                             strReceiveData = _serialPortCtrl.ReceiveData();
                                             SysSetting.strSendBufferListAllOrder.Remove(strSendBuffer);
+                                            // The next command has moved into this place.
+                                            t--;
                                         }
                                         catch (Exception ex)
                                         {
@@ -839,6 +849,7 @@ namespace TCS
                         }
                         catch (Exception ex)
                         {
+                            _log.Error("轮询 " + ex.Message + "\r\n" + ex.StackTrace);
                         }
                         if (strCurrentPage == "SequencePage" && SysSetting._TimeSequence == "CTS")
                         {

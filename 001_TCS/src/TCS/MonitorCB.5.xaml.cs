@@ -157,8 +157,9 @@ namespace TCS
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _log.Error(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -242,8 +243,9 @@ namespace TCS
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _log.Error(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -318,8 +320,9 @@ namespace TCS
                 }
                  
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _log.Error(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 

@@ -276,7 +276,8 @@ namespace TCS
                             {
                                 // 537 °C and above, or 997 °F and above, is shown as "***", which
                                 // is treated as a sensor-out reading. A reading below the ambient
-                                // temperature is raised to the ambient value.
+                                // temperature is raised to the ambient value; while the ambient
+                                // value is "NA" or empty, the reading stays as it is.
                                 if (Convert.ToDecimal(_equipAllOCList[iequipNo].equipTempCurrent) >= 537)
                                 {//(540-2-1) 540 - equipTempSet
                                     _equipAllOCList[iequipNo].equipTempCurrent = "***";
@@ -287,13 +288,6 @@ namespace TCS
                                     {
                                         _equipAllOCList[iequipNo].equipTempCurrent = STRTempEnviroment;
                                     }
-                                }
-                                else
-                                {
-                                    // When the ambient value is "NA" or empty, every reading below
-                                    // the limit also becomes "***". Later checks then treat the
-                                    // channel as out of range.
-                                    _equipAllOCList[iequipNo].equipTempCurrent = "***";
                                 }
                             }
                             if (SysSetting.SysSetTempUnit == "F")
@@ -308,10 +302,6 @@ namespace TCS
                                     {
                                         _equipAllOCList[iequipNo].equipTempCurrent = STRTempEnviroment;
                                     }
-                                }
-                                else
-                                {
-                                    _equipAllOCList[iequipNo].equipTempCurrent = "***";
                                 }
                             }
                         }
@@ -344,10 +334,6 @@ namespace TCS
                                         _equipAllOCList[iequipNo].equipTempCurrent = STRTempEnviroment;
                                     }
                                 }
-                                else
-                                {
-                                    _equipAllOCList[iequipNo].equipTempCurrent = "***";
-                                }
                             }
                             if (SysSetting.SysSetTempUnit == "F")
                             {
@@ -361,10 +347,6 @@ namespace TCS
                                     {
                                         _equipAllOCList[iequipNo].equipTempCurrent = STRTempEnviroment;
                                     }
-                                }
-                                else
-                                {
-                                    _equipAllOCList[iequipNo].equipTempCurrent = "***";
                                 }
                             }
                         }

@@ -484,29 +484,38 @@ namespace TCS
             {
                 new Thread(() =>
                 {
-                    // bIsDeleteLog is reset after the thread runs, so the purge happens once until
-                    // something sets the flag again.
-                    if (bIsDeleteLog)
+                    // A missing log folder or a locked file ends this purge only; an exception
+                    // left on this thread would end the program.
+                    try
                     {
-                        //指定我们要清理那个文件夹下面的文件
-                        dir = System.Environment.CurrentDirectory + "\\log\\";
-                        days = 3;
-                        DateTime c1 = DateTime.Now;
-                        foreach (string s in Directory.GetFileSystemEntries(dir).Where(f => File.Exists(f)))
+                        // bIsDeleteLog is reset after the thread runs, so the purge happens once until
+                        // something sets the flag again.
+                        if (bIsDeleteLog)
                         {
-                            // Only rolled log files whose names contain "xml." are removed, and
-                            // only when they are older than three days.
-                            if (s.Contains("xml."))
+                            //指定我们要清理那个文件夹下面的文件
+                            dir = System.Environment.CurrentDirectory + "\\log\\";
+                            days = 3;
+                            DateTime c1 = DateTime.Now;
+                            foreach (string s in Directory.GetFileSystemEntries(dir).Where(f => File.Exists(f)))
                             {
-                                DateTime c2 = File.GetCreationTime(s);
-                                long lc1 = c1.Ticks - c2.Ticks;
-                                TimeSpan tsc1 = new TimeSpan(lc1);
-                                if (tsc1.TotalDays > days)
+                                // Only rolled log files whose names contain "xml." are removed, and
+                                // only when they are older than three days.
+                                if (s.Contains("xml."))
                                 {
-                                    File.Delete(s);
+                                    DateTime c2 = File.GetCreationTime(s);
+                                    long lc1 = c1.Ticks - c2.Ticks;
+                                    TimeSpan tsc1 = new TimeSpan(lc1);
+                                    if (tsc1.TotalDays > days)
+                                    {
+                                        File.Delete(s);
+                                    }
                                 }
                             }
                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        _log.Error(ex.Message + "\r\n" + ex.StackTrace);
                     }
                     bIsDeleteLog = false;
                 }).Start();
@@ -577,10 +586,10 @@ namespace TCS
 
                 hingeList = JsonConvert.DeserializeObject<List<equipTemperature>>(content);
 
-                // The grey band collections are not cleared here, so points from the loaded file
-                // are added after any band points already present.
                 voltagePointCollectionCurrent.Clear();
                 voltagePointCollectionSet.Clear();
+                TempPointCollectionMax.Clear();
+                TempPointCollectionMin.Clear();
                 _log.Debug("读取数据-清空曲线数据：");
                 btn_StopCurve.Content = Application.Current.Resources["StartCurve"].ToString();
 
@@ -764,8 +773,10 @@ namespace TCS
                     sw.Close();
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                _log.Error(ex.Message + "\r\n" + ex.StackTrace);
+            }
         }
 
         /// <summary>

@@ -697,9 +697,8 @@ namespace TCS
                         iTempMinValue = Convert.ToInt32(txtMin.Text);
                         break;
                     case "SetGlueDetectAlarmData":
-                        // Values are clamped to the range 0 to 99. Only an in-range value is saved
-                        // to the database. A clamped value, such as 150 shown as 99, changes the
-                        // screen and SysSetting but not the stored setting.
+                        // Values are clamped to the range 0 to 99, and the value shown, such as 99
+                        // for 150, is the one saved to the database.
                         if (!string.IsNullOrEmpty(fk._strValue))
                         {
                             if (Convert.ToInt32(fk._strValue) < 0)
@@ -713,8 +712,8 @@ namespace TCS
                             else
                             {
                                 SetGlueDetectAlarmData.Text = fk._strValue;
-                                EquipOperator.UpdateEquipSet(SysSetting.strSetGlueDetectAlarmData, fk._strValue);
                             }
+                            EquipOperator.UpdateEquipSet(SysSetting.strSetGlueDetectAlarmData, SetGlueDetectAlarmData.Text);
                         }
                         SysSetting.ISetGlueDetectAlarmData = Convert.ToInt32(SetGlueDetectAlarmData.Text);
                         break;

@@ -265,29 +265,19 @@ namespace TCS
             StringBuilder _sql = new StringBuilder();
 
             // delete Equip_Model by Model type
+            // The old zone and sequence rows are deleted in the same transaction as the inserts
+            // below, so a failed save leaves the stored recipe as it was.
             _sql.Append("delete from tb_ModelTypeE where ModelID='" + EscapeSqlText(strModelCheckID) + "';");
             SaveModelList.Add(_sql);
 
-            // The old zone rows are deleted in a transaction of their own before anything is
-            // inserted. If it fails, the method returns and the stored recipe is left as it was.
-            if (!EquipOperator.ExcuteTransatcionQuery(SaveModelList))
-            {
-                return;
-            }
-
             // delete Sequence by Model type
 
+            _sql = new StringBuilder();
             _sql.Append("delete from tb_ModelTypeSequenceTemp where ModelID='" + EscapeSqlText(strModelCheckID) + "';");
             SaveModelList.Add(_sql);
 
-            if (!EquipOperator.ExcuteTransatcionQuery(SaveModelList))
-            {
-                return;
-            }
-
             // Add Equip ct 
-            SaveModelList.Clear();
-            // The insert list is rebuilt after the deletes. A zone whose statement throws while
+            // The inserts follow the deletes in the list. A zone whose statement throws while
             // being built is only logged and skipped, and the other zones are still saved.
             foreach (equipModel e in _equipAllOCList)
             {
@@ -362,8 +352,9 @@ namespace TCS
         /// </summary>
         private void SaveModelTempS()
         {
-            // This runs no SQL itself. It appends one insert per sequence row to SaveModelList, so
-            // the caller must clear the list and run the deletes first, then execute the list.
+            // This runs no SQL itself. It appends one insert per sequence row to SaveModelList, after
+            // the caller's deletes and zone inserts; the caller then runs the list as one
+            // transaction.
             StringBuilder _sql = new StringBuilder();
 
             // Add Equip ct 

@@ -336,12 +336,9 @@ namespace TCS
         private void btnCheckAll_Click(object sender, RoutedEventArgs e)
         {
             // If any box is checked, the button clears all of them. If none is checked, it checks
-            // all only when _boolSelectAll is false; otherwise this press just resets the flag.
+            // all of them.
             GetCheckEquip();
-            if (strCheckKey.Count > 0)
-            {
-                _boolSelectAll = true;
-            }
+            _boolSelectAll = strCheckKey.Count > 0;
             CheckAllEquip();
         }
 

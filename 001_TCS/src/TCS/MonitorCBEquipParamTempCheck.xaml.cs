@@ -50,6 +50,8 @@ namespace TCS
             this.page.btnPrev.Content = Application.Current.Resources["Previous"].ToString();
             this.page.btnPrev.Click += new RoutedEventHandler(BtnPrev_Click);//加载上页
             this.page.btnNext.Click += new RoutedEventHandler(BtnNext_Click);//加载下页
+            // However the window closes, the poll thread ends with it.
+            Closed += (s, e) => breadPVLoop = false;
 
             BindEquipParam();
         }
@@ -137,7 +139,7 @@ namespace TCS
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            // Clearing the flag stops every poll thread at its next pass before the window closes.
+            // Clearing the flag stops the poll thread at its next pass before the window closes.
             breadPVLoop = false;
             this.Close();
         }
@@ -182,9 +184,10 @@ namespace TCS
                 // Assumes unit n sits at index n-1 of this list.
                 MonitorCB._equipAllList[iEquipID - 1].equipVoltageSV = frmKey._strValue;
 
-                // Clearing the flag ends the poll loop at its next pass. The writes below go out
-                // on the same port.
+                // Clearing the flag ends the poll loop at its next pass, and the writes below wait
+                // for it, as they go out on the same port.
                 breadPVLoop = false;
+                ThreadReadPV.Join();
                 // The write frame is sent twice, 100 ms apart, and no reply is read. Polling
                 // restarts only after both.
                 WriteSV(strKeyX2, frmKey._strValue);
@@ -203,48 +206,41 @@ namespace TCS
         /// </summary>
         private void ReadPVLoop()
         {
-            // Every call starts another poll thread. All of them share breadPVLoop and stop
-            // together when it goes false.
-            Thread GetVirPowerDataThread = new Thread(() =>
+            // This runs on ThreadReadPV, the one poll thread, until breadPVLoop goes false.
+            while (breadPVLoop)
             {
-                while (breadPVLoop)
+                try
                 {
-                    try
-                    {
-                        // Read request: unit address, function 03, start register 00 AA, count 00
-                        // 02. The two registers come back as PV, then SV.
-                        strReadMV = strKeyX2 + " 03 00 AA 00 02";
-                        strReadMV = CRC.DataCRC(strReadMV).ToUpper();
-                        MonitorCB._serialPortCtrl.SendData(strReadMV);
-                        // The unit gets 20 ms to answer before the buffer is read.
-                        Thread.Sleep(20);
+                    // Read request: unit address, function 03, start register 00 AA, count 00
+                    // 02. The two registers come back as PV, then SV.
+                    strReadMV = strKeyX2 + " 03 00 AA 00 02";
+                    strReadMV = CRC.DataCRC(strReadMV).ToUpper();
+                    MonitorCB._serialPortCtrl.SendData(strReadMV);
+                    // The unit gets 20 ms to answer before the buffer is read.
+                    Thread.Sleep(20);
 
-                        strReadMVValue = MonitorCB._serialPortCtrl.ReceiveData().Trim();
-                        if (string.IsNullOrEmpty(strReadMVValue))
-                        {                         
-                            // With no reply, wait and ask again. The continue skips the pause at
-                            // the end of the loop, so this pause replaces it.
-                            Thread.Sleep(100);
-                            continue;
-                        }
-                        string strReceive0 = CRC.CRCCalc(strReadMVValue).Trim();
+                    strReadMVValue = MonitorCB._serialPortCtrl.ReceiveData().Trim();
+                    if (string.IsNullOrEmpty(strReadMVValue))
+                    {                         
+                        // With no reply, wait and ask again. The continue skips the pause at
+                        // the end of the loop, so this pause replaces it.
+                        Thread.Sleep(100);
+                        continue;
+                    }
+                    string strReceive0 = CRC.CRCCalc(strReadMVValue).Trim();
 
-                        // Running the CRC over a frame with its own check bytes included gives 00
-                        // 00 when the frame is intact. Any other reply is dropped.
-                        if (strReceive0 == "00 00")
-                        {
-                            TransferPVSV(iEquipID, strReadMVValue);
-                        }
-                    }
-                    catch (Exception)
+                    // Running the CRC over a frame with its own check bytes included gives 00
+                    // 00 when the frame is intact. Any other reply is dropped.
+                    if (strReceive0 == "00 00")
                     {
+                        TransferPVSV(iEquipID, strReadMVValue);
                     }
-                    Thread.Sleep(100);
                 }
-                return;
-            });
-            GetVirPowerDataThread.Start();
-
+                catch (Exception)
+                {
+                }
+                Thread.Sleep(100);
+            }
         }
         /// <summary>
         /// 读取PV/SV线程
@@ -252,6 +248,9 @@ namespace TCS
         private void ReadPVSVLoop()
         {
             breadPVLoop = true;
+            // A poll thread that is still running goes on, so only one polls the port.
+            if (ThreadReadPV != null && ThreadReadPV.IsAlive)
+                return;
             ThreadReadPV = new Thread(ReadPVLoop);
             ThreadReadPV.IsBackground = true;
             ThreadReadPV.Start();

@@ -323,8 +323,7 @@ namespace TCS
         {
             // Any tick on the page turns this into a clear-all. With no ticks it ticks every box.
             GetCheckEquip();
-            if (strCheckKey.Count > 0)
-                _boolSelectAll = true;
+            _boolSelectAll = strCheckKey.Count > 0;
             CheckAllEquip();
         }
 

@@ -39,6 +39,8 @@ namespace TCS
             page.btnPrev.Content = Application.Current.Resources["Previous"].ToString();
             page.btnPrev.Click += new RoutedEventHandler(BtnPrev_Click);
             page.btnNext.Click += new RoutedEventHandler(BtnNext_Click);
+            // However the window closes, the polling loop ends with it.
+            Closed += (s, e) => breadPVLoop = false;
             BindEquipParam();
 
         }
@@ -160,9 +162,11 @@ namespace TCS
                     return;
                 }
                 MonitorCB._equipAllList[iEquipID-1].equipVoltageSV = frm._strValue;
-                // Clearing the flag ends the polling loop at its next check, so reads stop before
-                // the set value goes out. Polling restarts after the two writes.
+                // Clearing the flag ends the polling loop at its next check; waiting for it keeps
+                // its reads apart from the set value going out. Polling restarts after the two
+                // writes.
                 breadPVLoop = false;
+                ThreadReadPV.Join();
                 WriteSV(strKeyX2, frm._strValue);
                 Thread.Sleep(100);
                 WriteSV(strKeyX2, frm._strValue);
@@ -181,40 +185,36 @@ namespace TCS
         /// </summary>
         private void ReadPVLoop()
         {
-            new Thread(() =>
+            while (breadPVLoop)
             {
-                while (breadPVLoop)
+                try
                 {
-                    try
+                    // Read request, function 03, for two registers from 00 AA. The reply
+                    // carries them as PV then SV.
+                    strReadMV = strKeyX2 + " 03 00 AA 00 02";
+                    strReadMV = CRC.DataCRC(strReadMV).ToUpper();
+                    MonitorCB._serialPortCtrl.SendData(strReadMV);
+                    // Gives the device 20 ms to answer before the port is read.
+                    Thread.Sleep(20);
+                    strReadMVValue = MonitorCB._serialPortCtrl.ReceiveData().Trim();
+                    if (string.IsNullOrEmpty(strReadMVValue))
                     {
-                        // Read request, function 03, for two registers from 00 AA. The reply
-                        // carries them as PV then SV.
-                        strReadMV = strKeyX2 + " 03 00 AA 00 02";
-                        strReadMV = CRC.DataCRC(strReadMV).ToUpper();
-                        MonitorCB._serialPortCtrl.SendData(strReadMV);
-                        // Gives the device 20 ms to answer before the port is read.
-                        Thread.Sleep(20);
-                        strReadMVValue = MonitorCB._serialPortCtrl.ReceiveData().Trim();
-                        if (string.IsNullOrEmpty(strReadMVValue))
-                        {
-                            Thread.Sleep(100);
-                            continue;
-                        }
-                        // A CRC over the whole reply, including its own CRC, comes to 00 00 for an
-                        // intact frame. Other replies are dropped.
-                        if (CRC.CRCCalc(strReadMVValue).Trim() == "00 00")
-                        {
-                            this.TransferPVSV(iEquipID, strReadMVValue);
-                        }
+                        Thread.Sleep(100);
+                        continue;
                     }
-                    catch (Exception ex)
+                    // A CRC over the whole reply, including its own CRC, comes to 00 00 for an
+                    // intact frame. Other replies are dropped.
+                    if (CRC.CRCCalc(strReadMVValue).Trim() == "00 00")
                     {
-
+                        this.TransferPVSV(iEquipID, strReadMVValue);
                     }
-                    Thread.Sleep(100);
                 }
-            }).Start();
+                catch (Exception ex)
+                {
 
+                }
+                Thread.Sleep(100);
+            }
         }
         /// <summary>
         /// 维护当前温度
@@ -222,6 +222,9 @@ namespace TCS
         private void ReadPVSVLoop()
         {
             breadPVLoop = true;
+            // A loop that is still running goes on, so only one polls the port.
+            if (this.ThreadReadPV != null && this.ThreadReadPV.IsAlive)
+                return;
             this.ThreadReadPV = new Thread(ReadPVLoop);
             this.ThreadReadPV.IsBackground = true;
             this.ThreadReadPV.Start();

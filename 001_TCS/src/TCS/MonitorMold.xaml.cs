@@ -163,11 +163,11 @@ namespace TCS
                                         {
                                             _log.Error("Error-" + ex.Message + "\r\n" + ex.StackTrace);
                                         }
-                                        // continue skips every later parameter and also skips the
-                                        // UpdateEquip call at the end of the loop. A unit that is
-                                        // switched off only gets the off and work-mode-off frames,
-                                        // and its cached power state is changed in memory without
-                                        // being saved here.
+                                        // continue skips every later parameter and the
+                                        // UpdateEquip call at the end of the loop, so the changed
+                                        // power state is saved here. A unit that is switched off
+                                        // only gets the off and work-mode-off frames.
+                                        EquipOperator.UpdateEquip(_equipAllOCList[strAddrID - 1]);
                                         continue;
                                     }
                                 // Auto, Manual and Standby only send a work-mode frame, with no
@@ -908,6 +908,7 @@ namespace TCS
                         {
                             case "四段":
                             case "Cuatro":
+                            case "Four":
                                 // The segment commands get an empty address argument, not ID16.
                                 SetFourTimesSend("");
                                 Thread.Sleep(20);
@@ -915,6 +916,7 @@ namespace TCS
                                 break;
                             case "两段":
                             case "Dos":
+                            case "Two":
                                 SetTwoTimesSend("");
                                 Thread.Sleep(20);
                                 _serialPortCtrl.ReceiveData();

@@ -22,9 +22,6 @@ namespace TCS
             switch (strFlag)
             {
                 case "SaveModel":
-                    // Only the English texts are set here. In any other language the box keeps the
-                    // XAML title and buttons and shows no message, because no else branch fills
-                    // lblTitle.
                     if (SysSetting._SysLanuage == "E")
                     {
                         // This is a yes/no prompt, so both buttons stay visible. The caller reads
@@ -33,6 +30,11 @@ namespace TCS
                         this.lblTitle.Content = "Data set exists,do you wish to replace data set?";
                         this.btnCancel.Content = "Cancel";
                         this.btnSurePwd.Content = "OK";
+                    }
+                    else
+                    {
+                        // The title and buttons keep their Chinese XAML texts.
+                        this.lblTitle.Content = "数据已存在，是否替换？";
                     }
                     break;
                 // The single-button notices hide btnSurePwd and relabel btnCancel as OK. Closing
@@ -314,8 +316,7 @@ namespace TCS
 
         /// <summary>
         /// The parameterless form shows the same no-data text as "ImportModel" but keeps both
-        /// buttons. In non-English languages lblTitle stays empty, because only the English branch
-        /// sets it.
+        /// buttons.
         /// </summary>
         public TCSMsgBox()
         {
@@ -326,6 +327,11 @@ namespace TCS
                 this.lblTitle.Content = "No data inside,Please reselect!";
                 this.btnCancel.Content = "Cancel";
                 this.btnSurePwd.Content = "OK";
+            }
+            else
+            {
+                // The title and buttons keep their Chinese XAML texts.
+                this.lblTitle.Content = "此模具型号无数据，请重新选择！";
             }
         }
 

@@ -274,6 +274,7 @@ namespace TCS.Controls
             }
             // This point is reached only when ds has at least one item.
             grdList = grd;
+            grd.ItemsSource = ds;
             SetMaxIndex(Pages, ItemNums);
             // This uses the parameterless version, so the text shows pIndex and MaxIndex rather
             // than Cpage.
