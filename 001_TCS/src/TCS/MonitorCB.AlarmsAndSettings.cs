@@ -12,7 +12,7 @@ using TCS.BLL;
 namespace TCS
 {
     /// <summary>
-    /// FrmMonitorCB.xaml 的交互逻辑
+    /// MonitorCB.xaml 的交互逻辑
     /// </summary>
     public partial class MonitorCB : Window, INotifyPropertyChanged
     {
