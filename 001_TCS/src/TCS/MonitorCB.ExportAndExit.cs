@@ -171,9 +171,9 @@ namespace TCS
             strTable = string.Empty;
         }
         /// <summary>
-        /// 导出cvs
+        /// 导出csv
         /// </summary>
-        public void Exportcvs()
+        public void ExportCsv()
         {
              try
             {
@@ -288,16 +288,16 @@ namespace TCS
             // case.
             if (!_bOKClose)
             {
-                TCSMessageBox fff = new TCSMessageBox("BeforeExit", "");
-                fff.ShowDialog();
+                TCSMessageBox beforeExitBox = new TCSMessageBox("BeforeExit", "");
+                beforeExitBox.ShowDialog();
                 return;
             }
             // "1" means that leaving powers off the computer after confirmation. Any other value
             // saves and ends the program without asking.
             if (SysSetting._IsClosePC == "1")
             {
-                TCSMessageBox ff = new TCSMessageBox("Exit", "");
-                ff.ShowDialog();
+                TCSMessageBox exitBox = new TCSMessageBox("Exit", "");
+                exitBox.ShowDialog();
                 // Saving and shutdown happen only when _bOK is set after the Exit dialog.
                 // Otherwise the program keeps running.
                 if (_bOK)

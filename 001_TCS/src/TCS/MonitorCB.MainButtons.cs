@@ -345,16 +345,16 @@ namespace TCS
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             // Each button's Tag selects the action below; an unmatched Tag only sets bisOpenAlarm.
-            strLanuageKey = ((Button)e.Source).Tag.ToString();
+            strButtonTag = ((Button)e.Source).Tag.ToString();
             // ClosePC runs first, then the switch still runs for the same Tag.
-            if (strLanuageKey == "Exit")
+            if (strButtonTag == "Exit")
             {
                 ClosePC();
             }
             // Set for every button; the Stop branch is the only place here that clears it again.
             bisOpenAlarm = true;
 
-            switch (strLanuageKey)
+            switch (strButtonTag)
             {
                 case "English":
                     _bOKClose = false;
@@ -757,7 +757,7 @@ namespace TCS
                                        string strTable;//out
                                        ExportExcel(out strDataFile, out strTable);
                                        // The CSV copy goes into the DataFault folder that ExportExcel creates.
-                                       Exportcvs();
+                                       ExportCsv();
                                    }).Start();
                     }
                     else

@@ -328,11 +328,11 @@ namespace TCS
 
         private void GetTempPatchValue()
         {
-            string iValue = EquipOperator.GetEquipSet(SysSetting.strSetTempPatch);
+            string strTempPatch = EquipOperator.GetEquipSet(SysSetting.strSetTempPatch);
             // Convert.ToInt32 returns 0 for a null string and throws on non-numeric text. There is
             // no try block here.
-            iTempPatch = Convert.ToInt32(iValue);
-            SetTempPatch.Text = iValue;
+            iTempPatch = Convert.ToInt32(strTempPatch);
+            SetTempPatch.Text = strTempPatch;
         }
 
         /// <summary>
@@ -460,7 +460,7 @@ namespace TCS
                 SetStandbyPercentFun(StrToByte(strModulePercentHex));
 
                 // 9999 formats as "270F", a four-digit time value for the stage-two standby.
-                int intModuleTime = Convert.ToInt32(9999);
+                int intModuleTime = 9999;
                 string strModuleTimeHex = intModuleTime.ToString("X2");
                 SetStandbyTime(StrToByte(strModuleTimeHex));
                 // Clearing this marks that stage two has replaced stage one.

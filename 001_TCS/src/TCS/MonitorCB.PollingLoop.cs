@@ -473,10 +473,10 @@ namespace TCS
                 strReceiveData = _serialPortCtrl.ReceiveData();
                 // The reply is a space-separated hex string. Element 4 is the fifth byte, and
                 // shorter replies leave the flags unchanged.
-                string[] asr = strReceiveData.Trim().Split(' ');
-                if (asr.Length > 4)
+                string[] arrReply = strReceiveData.Trim().Split(' ');
+                if (arrReply.Length > 4)
                 {
-                    strOffFlag = asr[4].ToString();
+                    strOffFlag = arrReply[4].ToString();
                     // Shutdown requires the current read to be "01" and the previous read to be a
                     // real reply ("00" or "01"). Because strOffFlagPre starts as "0", a "01" on
                     // the very first read does not shut the PC down.
@@ -495,7 +495,7 @@ namespace TCS
                 _log.Error("DetectStop--" + strReceiveData + ex.Message);
             }
         }
-        private void DetectFrankSignal()  //脉冲信号开 继电器通讯
+        private void DetectFlankSignal()  //脉冲信号开 继电器通讯
         {
             try
             {
@@ -504,10 +504,10 @@ namespace TCS
                 _serialPortCtrl.SendData(strSendData);
                 Thread.Sleep(12);
                 strReceiveData = _serialPortCtrl.ReceiveData();
-                string[] asr = strReceiveData.Trim().Split(' ');
-                if (asr.Length > 4)
+                string[] arrReply = strReceiveData.Trim().Split(' ');
+                if (arrReply.Length > 4)
                 {
-                    strFlankSignalFlag = asr[4].ToString();
+                    strFlankSignalFlag = arrReply[4].ToString();
                     if (_IsFlankPro)
                     {
                         // With remote standby disabled, the method returns without updating
@@ -579,7 +579,7 @@ namespace TCS
                 }
                 if (_IsFlankPro)
                 {
-                    DetectFrankSignal();
+                    DetectFlankSignal();
                 }
                 if (_IsJapanPro && _IsJapanProSendOff)
                 {
@@ -629,19 +629,19 @@ namespace TCS
                                             // The host address is 1-based and indexes _equipAllOCList
                                             // as address - 1, so it must lie between 1 and Count. For
                                             // example, "05" selects element 4.
-                                            int str = Common.Common.GetHexToValue(HostReceivedData.Substring(0, 2));
+                                            int iHostAddr = Common.Common.GetHexToValue(HostReceivedData.Substring(0, 2));
                                             // A zone that has never produced a cached reply gets a
                                             // reply with the same address and all-zero data, so the
                                             // host still receives a frame.
-                                            if (string.IsNullOrEmpty(_equipAllOCList[str - 1].equipMsg))
+                                            if (string.IsNullOrEmpty(_equipAllOCList[iHostAddr - 1].equipMsg))
                                             {
-                                                _serialPortCtrl_SendGerman.SendData(CRC.DataCRC(str.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
-                                                Shell.WriteLine("{0}：{1}", "Response", "03 Data Response empty to u：" + CRC.DataCRC(str.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
+                                                _serialPortCtrl_SendGerman.SendData(CRC.DataCRC(iHostAddr.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
+                                                Shell.WriteLine("{0}：{1}", "Response", "03 Data Response empty to u：" + CRC.DataCRC(iHostAddr.ToString("X2") + " 03 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00").ToUpper());
                                             }
                                             else
                                             {
-                                                _serialPortCtrl_SendGerman.SendData(_equipAllOCList[str - 1].equipMsg);
-                                                Shell.WriteLine("{0}：{1}", "Response", "03 Data Response to u：" + _equipAllOCList[str - 1].equipMsg);
+                                                _serialPortCtrl_SendGerman.SendData(_equipAllOCList[iHostAddr - 1].equipMsg);
+                                                Shell.WriteLine("{0}：{1}", "Response", "03 Data Response to u：" + _equipAllOCList[iHostAddr - 1].equipMsg);
                                             }
                                         }
                                         else
@@ -716,7 +716,7 @@ namespace TCS
                                         // Once the per-zone commands have been sent, the zone
                                         // selection is cleared so the next command does not reach
                                         // the same zones by accident.
-                                        new ClearEquipCheck(ClearCheck).Invoke();
+                                        ClearCheck();
                                     }
                                     catch (Exception ex)
                                     {

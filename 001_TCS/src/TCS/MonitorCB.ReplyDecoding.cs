@@ -635,11 +635,11 @@ namespace TCS
                     // Sorting the gap in descending order puts the channel furthest below its set
                     // point first. When even that gap is at most 20, every channel is within 20
                     // degrees. Example: gaps 18, 5 and -3 turn heating on, while 25 does not.
-                    List<equipModel> _e = _equipAllOCList.OrderByDescending(s => s.equipTempSetSubCurrent).ToList();
+                    List<equipModel> sortedByGap = _equipAllOCList.OrderByDescending(s => s.equipTempSetSubCurrent).ToList();
                     // This also runs for rejected-length frames. An empty list throws here and the
                     // method returns 2. Heating is switched on only if that furthest channel is
                     // Open.
-                    if (_e[0].equipTempSetSubCurrent <= 20 && _e[0].equipStateOnOFF.ToUpper() == System.Windows.Application.Current.Resources["Open"].ToString().ToUpper())
+                    if (sortedByGap[0].equipTempSetSubCurrent <= 20 && sortedByGap[0].equipStateOnOFF.ToUpper() == System.Windows.Application.Current.Resources["Open"].ToString().ToUpper())
                     {
                         //20度的时候强制打开
                         TempLinageOn();

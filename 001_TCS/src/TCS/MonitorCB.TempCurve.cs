@@ -174,17 +174,17 @@ namespace TCS
                 CurveFre = SysSetting._CurveFrequency;
                 if (CurveFre < 1000)
                     CurveFre = 1000;
-                voltagePointCollectionCurrent = new TempPointCollection();
-                voltagePointCollectionSet = new TempPointCollection();
+                tempPointCollectionCurrent = new TempPointCollection();
+                tempPointCollectionSet = new TempPointCollection();
 
                 // The graphs are bound to these collections once. Later code must Clear and Add on
                 // the same instances, not replace them, or the plotter keeps drawing the old ones.
-                EnumerableDataSource<TempPoint> ds4current = new EnumerableDataSource<TempPoint>(voltagePointCollectionCurrent);
+                EnumerableDataSource<TempPoint> ds4current = new EnumerableDataSource<TempPoint>(tempPointCollectionCurrent);
                 ds4current.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
                 ds4current.SetYMapping(y => y.TempCurrent);
                 plotter1.AddLineGraph(ds4current, Colors.Red, 2, "Now");
 
-                EnumerableDataSource<TempPoint> ds4set = new EnumerableDataSource<TempPoint>(voltagePointCollectionSet);
+                EnumerableDataSource<TempPoint> ds4set = new EnumerableDataSource<TempPoint>(tempPointCollectionSet);
                 ds4set.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
                 ds4set.SetYMapping(y => y.TempCurrent);
                 plotter1.AddLineGraph(ds4set, Colors.Green, 2, "Set");
@@ -232,8 +232,8 @@ namespace TCS
                 CurveNo -= 1;
                 lblCurveNo.Content = CurveNo.ToString();
                 txtCurrentNo.Text = CurveNo.ToString();
-                voltagePointCollectionCurrent.Clear();
-                voltagePointCollectionSet.Clear();
+                tempPointCollectionCurrent.Clear();
+                tempPointCollectionSet.Clear();
                 this.TempPointCollectionMax.Clear();
                 this.TempPointCollectionMin.Clear();
                 bClickCurve = true;
@@ -251,10 +251,10 @@ namespace TCS
                 CurveNo += 1;
                 lblCurveNo.Content = CurveNo.ToString();
                 txtCurrentNo.Text = CurveNo.ToString();
-                if (voltagePointCollectionCurrent != null)
+                if (tempPointCollectionCurrent != null)
                 {
-                    voltagePointCollectionCurrent.Clear();
-                    voltagePointCollectionSet.Clear();
+                    tempPointCollectionCurrent.Clear();
+                    tempPointCollectionSet.Clear();
                     TempPointCollectionMax.Clear();
                     TempPointCollectionMin.Clear();
                 }
@@ -312,8 +312,8 @@ namespace TCS
                     }
                     else dSetTemp = Convert.ToDouble(MonitorCB._equipAllOCList[CurveNo - 1].equipTempSet);
 
-                    voltagePointCollectionSet.Add(new TempPoint(dSetTemp, DateTime.Now));
-                    voltagePointCollectionCurrent.Add(new TempPoint(dCurrentTemp, DateTime.Now));
+                    tempPointCollectionSet.Add(new TempPoint(dSetTemp, DateTime.Now));
+                    tempPointCollectionCurrent.Add(new TempPoint(dCurrentTemp, DateTime.Now));
                     // The grey band sits 11 degrees either side of the set point. For example, a
                     // set point of 200 draws 211 and 189.
                     TempPointCollectionMax.Add(new TempPoint(dSetTemp+11, DateTime.Now));
@@ -321,8 +321,8 @@ namespace TCS
                 }
                 else
                 {
-                    voltagePointCollectionSet.Clear();
-                    voltagePointCollectionCurrent.Clear();
+                    tempPointCollectionSet.Clear();
+                    tempPointCollectionCurrent.Clear();
                     TempPointCollectionMax.Clear();
                     TempPointCollectionMin.Clear();
                 }
@@ -344,30 +344,30 @@ namespace TCS
         {
             try
             {
-                int Noi = 0;
+                int iEquipID = 0;
                 foreach (equipModel m in _equipAllOCList)
                 {
                     if (m.equipStateOnOFF == Application.Current.Resources["Open"].ToString())
                     {
                         // The one-based equipID is used as an index into the list, so the list
                         // must be ordered by ID with no gaps.
-                        Noi = Convert.ToInt16(m.equipID);
+                        iEquipID = Convert.ToInt16(m.equipID);
                         equipTemperature s=new equipTemperature();
-                        s.EquipID = Noi;
-                        s.EquipA = string.IsNullOrEmpty(MonitorCB._equipAllOCList[Noi - 1].equipElec) ? 0 : Convert.ToDecimal(MonitorCB._equipAllOCList[Noi - 1].equipElec);
+                        s.EquipID = iEquipID;
+                        s.EquipA = string.IsNullOrEmpty(MonitorCB._equipAllOCList[iEquipID - 1].equipElec) ? 0 : Convert.ToDecimal(MonitorCB._equipAllOCList[iEquipID - 1].equipElec);
                         if (SysSetting.SysSetTempUnit == "C")
                         {
-                            s.EquipTempCurrent = MonitorCB._equipAllOCList[Noi - 1].equipTempCurrent == "***" ? 537 : Convert.ToDecimal(MonitorCB._equipAllOCList[Noi - 1].equipTempCurrent);
-                            s.EquipTempSet = MonitorCB._equipAllOCList[Noi - 1].equipTempSet == "***" ? 537 : Convert.ToDecimal(MonitorCB._equipAllOCList[Noi - 1].equipTempSet);
+                            s.EquipTempCurrent = MonitorCB._equipAllOCList[iEquipID - 1].equipTempCurrent == "***" ? 537 : Convert.ToDecimal(MonitorCB._equipAllOCList[iEquipID - 1].equipTempCurrent);
+                            s.EquipTempSet = MonitorCB._equipAllOCList[iEquipID - 1].equipTempSet == "***" ? 537 : Convert.ToDecimal(MonitorCB._equipAllOCList[iEquipID - 1].equipTempSet);
                         }
                         else
                         {
-                            s.EquipTempCurrent = MonitorCB._equipAllOCList[Noi - 1].equipTempCurrent == "***" ? 997 : Convert.ToDecimal(MonitorCB._equipAllOCList[Noi - 1].equipTempCurrent);
-                            s.EquipTempSet = MonitorCB._equipAllOCList[Noi - 1].equipTempSet == "***" ? 997 : Convert.ToDecimal(MonitorCB._equipAllOCList[Noi - 1].equipTempSet);
+                            s.EquipTempCurrent = MonitorCB._equipAllOCList[iEquipID - 1].equipTempCurrent == "***" ? 997 : Convert.ToDecimal(MonitorCB._equipAllOCList[iEquipID - 1].equipTempCurrent);
+                            s.EquipTempSet = MonitorCB._equipAllOCList[iEquipID - 1].equipTempSet == "***" ? 997 : Convert.ToDecimal(MonitorCB._equipAllOCList[iEquipID - 1].equipTempSet);
                         }
-                        s.EquipTroubleType = MonitorCB._equipAllOCList[Noi - 1].EquipErrorCode;
-                        s.EquipV = string.IsNullOrEmpty(MonitorCB._equipAllOCList[Noi - 1].equipValve) ? 0 : Convert.ToDecimal(MonitorCB._equipAllOCList[Noi - 1].equipValve);
-                        s.ID = Convert.ToInt32(MonitorCB._equipAllOCList[Noi - 1].equipID);
+                        s.EquipTroubleType = MonitorCB._equipAllOCList[iEquipID - 1].EquipErrorCode;
+                        s.EquipV = string.IsNullOrEmpty(MonitorCB._equipAllOCList[iEquipID - 1].equipValve) ? 0 : Convert.ToDecimal(MonitorCB._equipAllOCList[iEquipID - 1].equipValve);
+                        s.ID = Convert.ToInt32(MonitorCB._equipAllOCList[iEquipID - 1].equipID);
                         s.RecordTime = DateTime.Now;
                         // Only positive IDs are buffered, which keeps an ID of 0 out of the saved
                         // data.
@@ -386,15 +386,15 @@ namespace TCS
                 {
                     foreach (equipModel equip in _equipAllOCList)
                     {
-                        Noi = Convert.ToInt32(equip.equipID);
+                        iEquipID = Convert.ToInt32(equip.equipID);
                         // Each file holds the whole JSON array on a single line. btnOpenFile_Click
                         // reads back only the first line, so the text must stay free of line
                         // breaks.
-                        string content = JsonConvert.SerializeObject(_equipTemp2000OCurveList_All.Where(m => m.EquipID == Noi));
+                        string content = JsonConvert.SerializeObject(_equipTemp2000OCurveList_All.Where(m => m.EquipID == iEquipID));
                         // Folders are named from the channel number padded to three digits plus
                         // the suffix 号, for example channel 7 goes to DataSave\007号.
                         // btnOpenFile_Click builds its starting folder the same way.
-                        string strPathDir = System.Environment.CurrentDirectory + "\\DataSave\\" + Noi.ToString().PadLeft(3, '0') + "号";
+                        string strPathDir = System.Environment.CurrentDirectory + "\\DataSave\\" + iEquipID.ToString().PadLeft(3, '0') + "号";
                         if (!Directory.Exists(strPathDir))
                         {
                             Directory.CreateDirectory(strPathDir);
@@ -403,7 +403,7 @@ namespace TCS
                         // File names carry the time to the second. Two saves for one channel
                         // within the same second write to the same name, and FileMode.Create
                         // overwrites the earlier file.
-                        string strFileName = strPathDir + "\\" + Noi.ToString().PadLeft(3, '0') + "号" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";
+                        string strFileName = strPathDir + "\\" + iEquipID.ToString().PadLeft(3, '0') + "号" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";
                         // Encoding.Default is the system ANSI code page. The reader in
                         // btnOpenFile_Click must use the same encoding, or the 号 characters in the
                         // data will not match.
@@ -526,23 +526,23 @@ namespace TCS
 
         private void btn_stopSave_Click(object sender, RoutedEventArgs e)
         {
-            int Noi = 0;
+            int iEquipID = 0;
             foreach (equipModel equip in _equipAllOCList)
             {
-                Noi = Convert.ToInt32(equip.equipID);
-                var v = _equipTemp2000OCurveList_All.Where(m => m.EquipID == Noi);
+                iEquipID = Convert.ToInt32(equip.equipID);
+                var v = _equipTemp2000OCurveList_All.Where(m => m.EquipID == iEquipID);
                 // Count() is never negative, so this branch always runs. A channel with no
                 // readings still gets a file holding an empty JSON array.
                 if (v.Count() >= 0)
                 {
                     string content = JsonConvert.SerializeObject(v);
-                    string strPathDir = System.Environment.CurrentDirectory + "\\DataSave\\" + Noi.ToString().PadLeft(3, '0') + "号";
+                    string strPathDir = System.Environment.CurrentDirectory + "\\DataSave\\" + iEquipID.ToString().PadLeft(3, '0') + "号";
                     if (!Directory.Exists(strPathDir))
                     {
                         Directory.CreateDirectory(strPathDir);
                     }
 
-                    string strFileName = strPathDir + "\\" + Noi.ToString().PadLeft(3, '0') + "号" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";
+                    string strFileName = strPathDir + "\\" + iEquipID.ToString().PadLeft(3, '0') + "号" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";
                     byte[] byData = System.Text.Encoding.Default.GetBytes(content);
                     using (FileStream sw = new FileStream(strFileName, FileMode.Create))
                     {
@@ -559,7 +559,7 @@ namespace TCS
 
         private void btnOpenFile_Click(object sender, RoutedEventArgs e)
         {
-            List<equipTemperature> hingeList;
+            List<equipTemperature> savedList;
             decimal dmax;
             decimal dmin;
             try
@@ -584,10 +584,10 @@ namespace TCS
                 string content = reader.ReadLine();
                 reader.Close();
 
-                hingeList = JsonConvert.DeserializeObject<List<equipTemperature>>(content);
+                savedList = JsonConvert.DeserializeObject<List<equipTemperature>>(content);
 
-                voltagePointCollectionCurrent.Clear();
-                voltagePointCollectionSet.Clear();
+                tempPointCollectionCurrent.Clear();
+                tempPointCollectionSet.Clear();
                 TempPointCollectionMax.Clear();
                 TempPointCollectionMin.Clear();
                 _log.Debug("读取数据-清空曲线数据：");
@@ -599,21 +599,21 @@ namespace TCS
                 // Both ends come from one descending sort, giving the highest and lowest actual
                 // temperature. The band is drawn 2 degrees outside them. An empty list makes
                 // FirstOrDefault return null, and the exception is logged.
-                dmax = hingeList.OrderByDescending(s => s.EquipTempCurrent).FirstOrDefault().EquipTempCurrent;
-                dmin = hingeList.OrderByDescending(s => s.EquipTempCurrent).LastOrDefault().EquipTempCurrent;
+                dmax = savedList.OrderByDescending(s => s.EquipTempCurrent).FirstOrDefault().EquipTempCurrent;
+                dmin = savedList.OrderByDescending(s => s.EquipTempCurrent).LastOrDefault().EquipTempCurrent;
                 EquipCurveList.ItemsSource = null;
-                EquipCurveList.ItemsSource = hingeList;
+                EquipCurveList.ItemsSource = savedList;
 
                 // Points are queued from a worker thread, one dispatcher call per reading, so the
                 // window stays responsive while a long file loads.
                 new Thread(() =>
                 {
-                    foreach (var item in hingeList)
+                    foreach (var item in savedList)
                     {
                         plotter1.Dispatcher.Invoke(new Action(() =>
                         {
-                            voltagePointCollectionCurrent.Add(new TempPoint(Convert.ToDouble(item.EquipTempCurrent), Convert.ToDateTime(item.RecordTime)));
-                            voltagePointCollectionSet.Add(new TempPoint(Convert.ToDouble(item.EquipTempSet), Convert.ToDateTime(item.RecordTime)));
+                            tempPointCollectionCurrent.Add(new TempPoint(Convert.ToDouble(item.EquipTempCurrent), Convert.ToDateTime(item.RecordTime)));
+                            tempPointCollectionSet.Add(new TempPoint(Convert.ToDouble(item.EquipTempSet), Convert.ToDateTime(item.RecordTime)));
                             TempPointCollectionMax.Add(new TempPoint(Convert.ToDouble(dmax + 2), Convert.ToDateTime(item.RecordTime)));
                             TempPointCollectionMin.Add(new TempPoint(Convert.ToDouble(dmin - 2), Convert.ToDateTime(item.RecordTime)));
                             Thread.Sleep(1);
@@ -636,7 +636,7 @@ namespace TCS
                 // StopCurve resources must be different strings.
                 if (btn_StopCurve.Content.ToString() == Application.Current.Resources["StopCurve"].ToString())
                 {
-                    if (voltagePointCollectionCurrent != null)
+                    if (tempPointCollectionCurrent != null)
                     {
                         btn_StopCurve.Content = Application.Current.Resources["StartCurve"].ToString();
                         bstop = true;
@@ -647,7 +647,7 @@ namespace TCS
                 {
                     bOpenData = false;
                     bstop = false;
-                    if (voltagePointCollectionCurrent != null)
+                    if (tempPointCollectionCurrent != null)
                     {
                         btn_StopCurve.Content = Application.Current.Resources["StopCurve"].ToString();
                         bstop = false;
@@ -701,7 +701,7 @@ namespace TCS
                         // The key is a hex device address. Subtracting 1 turns it into the
                         // zero-based list index that is saved as hidden, for example key 0A
                         // becomes index 9.
-                        EquipIndex = Convert.ToInt32(TCS.Common.Common.GetHexToValue(key).ToString()) - 1;
+                        EquipIndex = TCS.Common.Common.GetHexToValue(key) - 1;
                         _equipAllOCList[EquipIndex].equipStateOnOFF = Application.Current.Resources["Disable"].ToString();
                         strHideContent.Append(EquipIndex.ToString() + "|");
                     }
@@ -728,11 +728,11 @@ namespace TCS
                     // The regular send queue is emptied after the disable commands are added to
                     // the separate all-orders queue.
                     SysSetting.strSendBufferList.Clear();
-                    new ClearEquipCheck(ClearCheck)();
+                    ClearCheck();
                 }
-                catch (Exception e20)
+                catch (Exception ex)
                 {
-                    _log.Error("执行后取消选择 出错-" + e20.Message);
+                    _log.Error("执行后取消选择 出错-" + ex.Message);
                 }
             }
             catch (Exception ex)

@@ -326,7 +326,7 @@ namespace TCS
                 //清除CTS选中的
                 try
                 {
-                    new ClearEquipCheck(ClearCheckCTS).Invoke();
+                    ClearCheckCTS();
                 }
                 catch (Exception ex)
                 {
@@ -612,7 +612,7 @@ namespace TCS
                 {
                     // The selection is cleared after the commands are queued, so the next action
                     // starts with no channels selected.
-                    new ClearEquipCheck(ClearCheckCTS).Invoke();
+                    ClearCheckCTS();
                 }
                 catch (Exception ex)
                 {
@@ -642,7 +642,7 @@ namespace TCS
 
                 try
                 {
-                    new ClearEquipCheck(ClearCheckCTS).Invoke();
+                    ClearCheckCTS();
                 }
                 catch (Exception ex)
                 {
@@ -718,7 +718,7 @@ namespace TCS
 
                 try
                 {
-                    new ClearEquipCheck(ClearCheckCTS).Invoke();
+                    ClearCheckCTS();
                 }
                 catch (Exception ex)
                 {

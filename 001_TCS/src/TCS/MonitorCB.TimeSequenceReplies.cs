@@ -711,8 +711,8 @@ namespace TCS
         /// </summary>
         private void btnManualTSF_Click(object sender, RoutedEventArgs e)
         {          
-            TCSMessageBox unLockEquip = new TCSMessageBox("CTSManualTSF", "");
-            unLockEquip.ShowDialog();
+            TCSMessageBox confirmBox = new TCSMessageBox("CTSManualTSF", "");
+            confirmBox.ShowDialog();
             // _bOK is a static flag set by the confirmation dialog, and it is read only after
             // ShowDialog returns. The selection below is cleared whether or not the action was
             // confirmed.
@@ -722,7 +722,7 @@ namespace TCS
             }
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -735,8 +735,8 @@ namespace TCS
         private void btnManualTSO_Click(object sender, RoutedEventArgs e)
         {
 
-            TCSMessageBox unLockEquip = new TCSMessageBox("CTSManualTSO", "");
-            unLockEquip.ShowDialog();
+            TCSMessageBox confirmBox = new TCSMessageBox("CTSManualTSO", "");
+            confirmBox.ShowDialog();
             // The selection is cleared below even when the dialog is cancelled.
             if (MonitorCB._bOK)
             {
@@ -744,7 +744,7 @@ namespace TCS
             }
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -760,7 +760,7 @@ namespace TCS
             ValveAuto();
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -779,15 +779,15 @@ namespace TCS
         /// </summary>
         private void btnModelTSA_Click(object sender, RoutedEventArgs e)
         {            
-            TCSMessageBox unLockEquip = new TCSMessageBox("ModelA", "");
-            unLockEquip.ShowDialog();
+            TCSMessageBox confirmBox = new TCSMessageBox("ModelA", "");
+            confirmBox.ShowDialog();
             if (MonitorCB._bOK)
             {
                 SetSignalMoldOnSelect();
             }
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -800,15 +800,15 @@ namespace TCS
         private void btnModelTSB_Click(object sender, RoutedEventArgs e)
         {
            
-            TCSMessageBox unLockEquip = new TCSMessageBox("ModelB", "");
-            unLockEquip.ShowDialog();
+            TCSMessageBox confirmBox = new TCSMessageBox("ModelB", "");
+            confirmBox.ShowDialog();
             if (MonitorCB._bOK)
             {
                 SetSignalMoldOFFSelect();
             }
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -850,7 +850,7 @@ namespace TCS
             }
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -876,7 +876,7 @@ namespace TCS
             }
             try
             {
-                (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                ClearCheckCTS();
             }
             catch (Exception ex)
             {
@@ -904,7 +904,7 @@ namespace TCS
                     {
                         // The checked key is a channel address in hex, and its value from
                         // GetHexToValue is the list index. For example, key "0A" is index 10.
-                        iCount = System.Convert.ToInt32(TCS.Common.Common.GetHexToValue(strKeyCTS).ToString());
+                        iCount = TCS.Common.Common.GetHexToValue(strKeyCTS);
 
                         if (SysSetting._SysLanuage == "C")
                         {
@@ -960,7 +960,7 @@ namespace TCS
                     // Only strSendBufferList is cleared here. The commands just queued in
                     // strSendBufferListAllOrder stay queued.
                     SysSetting.strSendBufferList.Clear();
-                    (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                    ClearCheckCTS();
                 }
                 catch (Exception ex)
                 {
@@ -1157,11 +1157,9 @@ namespace TCS
                     string strCheckCTS = string.Empty;
                     GetCheckCTSEquip("");
                     GetEquipHideCTS();
-                    string strAddress = string.Empty;
-
-                    foreach (string value2 in strCheckCTSKey)
+                    foreach (string strKeyCTS in strCheckCTSKey)
                     {
-                        sCMD = (CRC.DataCRC("FE 06 " + value2 + " 02 00 00")).ToUpper();
+                        sCMD = (CRC.DataCRC("FE 06 " + strKeyCTS + " 02 00 00")).ToUpper();
                         if (!string.IsNullOrEmpty(sCMD))
                         {
                             //CTS监控界面时发送阀值命令
@@ -1169,8 +1167,7 @@ namespace TCS
                             SysSetting.strSendBufferListAllOrder.Add(sCMD);//把地址加入发送链表
                             // The key is read through GetHexToValue, so key "0A" writes to index
                             // 10.
-                            strAddress = (TCS.Common.Common.GetHexToValue(value2)).ToString();
-                            iequipNo = System.Convert.ToInt32(strAddress);
+                            iequipNo = TCS.Common.Common.GetHexToValue(strKeyCTS);
                             // Enabling replaces the disabled label with the stopped text. That
                             // text is not one of the disabled labels, so the next poll updates the
                             // channel again.
@@ -1195,7 +1192,7 @@ namespace TCS
                 }
                 try
                 {
-                    (new ClearEquipCheck(ClearCheckCTS)).Invoke();
+                    ClearCheckCTS();
                 }
                 catch (Exception ex)
                 {

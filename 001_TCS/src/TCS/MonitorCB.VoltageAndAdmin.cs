@@ -27,7 +27,7 @@ namespace TCS
                 {
                     // Hidden keys are zero-based two-digit hex: equipID 17 gives "10", equipID 1
                     // gives "00".
-                    strHideEquipCTSKey.Add(Convert.ToInt32(item.equipID - 1).ToString("X2"));
+                    strHideEquipCTSKey.Add((item.equipID - 1).ToString("X2"));
                     strPreviousHideEquipCTS.Append((item.equipID - 1).ToString()+"|");
                 }
             }
@@ -273,9 +273,9 @@ namespace TCS
 
         private void btnSecondFromMainFun_Click(object sender, RoutedEventArgs e) // 主画面-二次扫描功能
         {
-            MonitorCBZoneSlave mainWindow = new MonitorCBZoneSlave();
+            MonitorCBZoneSlave zoneSlaveWindow = new MonitorCBZoneSlave();
             // Opens the zone scan view modally; this window waits until it is closed.
-            mainWindow.ShowDialog();
+            zoneSlaveWindow.ShowDialog();
         }
 
         //启用/关闭 漏胶检测

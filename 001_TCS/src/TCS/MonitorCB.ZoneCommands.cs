@@ -42,20 +42,19 @@ namespace TCS
                     #region 屏蔽开关机
 
                     GetEquipHide();
-                    List<string> strCheckKey1 = new List<string>();
+                    List<string> strHideCheckKey = new List<string>();
                     // This keeps only the selected addresses that GetEquipHide put into
                     // strHideEquipKey. Both lists hold two-digit hex address strings, so the match
                     // is an exact string compare. For example, "0A" does not match "A".
-                    strCheckKey1 = strCheckKey.Where(x => strHideEquipKey.Any(y => y == x)).ToList();
+                    strHideCheckKey = strCheckKey.Where(x => strHideEquipKey.Any(y => y == x)).ToList();
 
-                    string strEquipOn = string.Empty;
-                    foreach (string aa in strCheckKey1)
+                    foreach (string key in strHideCheckKey)
                     {
                         // Each selected zone that is also in the hidden-zone list gets register
                         // 0x0D written as 0 (the "06" function code is a single-register write),
                         // and then its row on screen is blanked. Zones that are selected but not
                         // hidden get no command here.
-                        strReturn = CRC.DataCRC(aa + " 06 00 0D 00 00").ToUpper();
+                        strReturn = CRC.DataCRC(key + " 06 00 0D 00 00").ToUpper();
                         if (!string.IsNullOrEmpty(strReturn))
                         {                       
                             // The frame is queued twice, in the same way as the other mode and
@@ -63,11 +62,10 @@ namespace TCS
                             // the per-zone send buffer.
                             SysSetting.strSendBufferListAllOrder.Add(strReturn);
                             SysSetting.strSendBufferListAllOrder.Add(strReturn);
-                            strEquipOn = Common.Common.GetHexToValue(aa).ToString();
                             // The list index is the zone address minus one. Address "0C" gives 12,
                             // so the index is 11. An address above _equipAllOCList.Count throws,
                             // and the outer catch stops the rest of the loop.
-                            iequipNo = Convert.ToInt32(strEquipOn) - 1;
+                            iequipNo = Common.Common.GetHexToValue(key) - 1;
                             _equipAllOCList[iequipNo].equipStateOnOFF = Application.Current.Resources["PowerOff"].ToString();
                             _equipAllOCList[iequipNo].equipAlarmTempHigh = string.Empty;
                             _equipAllOCList[iequipNo].equipAlarmTempLow = string.Empty;
@@ -115,8 +113,7 @@ namespace TCS
                 {
                     // The checkboxes are cleared even after an error, so a later command does not
                     // reuse a stale selection.
-                    ClearEquipCheck _delegateG = new ClearEquipCheck(ClearCheck);
-                    _delegateG();//执行委托
+                    ClearCheck();//执行委托
                 }
                 catch (Exception ex)
                 {
@@ -162,15 +159,15 @@ namespace TCS
                 string strAuto = string.Empty;
                 string strReturn = string.Empty;
                 GetCheckEquip();
-                foreach (string aa in strCheckKey)
+                foreach (string key in strCheckKey)
                 {
                     // Zones shown as disabled in any of the three display languages are skipped,
                     // so they get no mode command.
-                    if (!isDisableState(aa))
+                    if (!isDisableState(key))
                     {
                         // This writes register 0x0E = 1 (auto) to the selected zone only. It is
                         // sent once, while manual mode is sent twice.
-                        strAuto = CRC.DataCRC(aa + " 06 00 0E 00 01").ToUpper();
+                        strAuto = CRC.DataCRC(key + " 06 00 0E 00 01").ToUpper();
                         if (!string.IsNullOrEmpty(strAuto))
                         {
                             SysSetting.strSendBufferList.Add(strAuto);
@@ -213,10 +210,10 @@ namespace TCS
             bool b = false;
             // The hex address is turned into a zero-based index, so "01" gives 0. An address
             // outside the list throws, and this method does not catch it.
-            int inn = Common.Common.GetHexToValue(strAddr) - 1;
+            int index = Common.Common.GetHexToValue(strAddr) - 1;
             // This compares against the disabled label in each display language. The first text is
             // compared as is, and the other two ignore case.
-            if (_equipAllOCList[inn].equipStateOnOFF == "屏蔽" || _equipAllOCList[inn].equipStateOnOFF.ToUpper() == "DISABLE" || _equipAllOCList[inn].equipStateOnOFF.ToUpper() == "INHABILITAR")
+            if (_equipAllOCList[index].equipStateOnOFF == "屏蔽" || _equipAllOCList[index].equipStateOnOFF.ToUpper() == "DISABLE" || _equipAllOCList[index].equipStateOnOFF.ToUpper() == "INHABILITAR")
             {
                 b = true;
             }
@@ -237,20 +234,20 @@ namespace TCS
                 string strReturn = string.Empty;
                 string strManual = string.Empty;
                 GetCheckEquip();
-                foreach (string aa in strCheckKey)
+                foreach (string key in strCheckKey)
                 {
-                    if (!isDisableState(aa))
+                    if (!isDisableState(key))
                     {
                         // Register 0x0E = 2 selects manual mode. It is queued before register 0x01
                         // is written as 0, so each zone gets its mode first and then that value.
-                        strManual = CRC.DataCRC(aa + " 06 00 0E 00 02").ToUpper();
+                        strManual = CRC.DataCRC(key + " 06 00 0E 00 02").ToUpper();
                         if (!string.IsNullOrEmpty(strManual))
                         {
                             SysSetting.strSendBufferList.Add(strManual);
                             SysSetting.strSendBufferList.Add(strManual); //手动模式 发送两次	
                         }
                         //手动模式开机
-                        strManual = CRC.DataCRC(aa + " 06 00 01 00 00").ToUpper();
+                        strManual = CRC.DataCRC(key + " 06 00 01 00 00").ToUpper();
                         if (!string.IsNullOrEmpty(strManual))
                         {
                             SysSetting.strSendBufferList.Add(strManual);
@@ -682,10 +679,10 @@ namespace TCS
                         // mix points from the previous curve.
                         CurveNo = Convert.ToInt16(txtCurrentNo.Text.Trim());
                         lblCurveNo.Content = fk._strValue;
-                        if (voltagePointCollectionCurrent != null)
+                        if (tempPointCollectionCurrent != null)
                         {
-                            voltagePointCollectionCurrent.Clear();
-                            voltagePointCollectionSet.Clear();
+                            tempPointCollectionCurrent.Clear();
+                            tempPointCollectionSet.Clear();
                         }
                         break;
                     case "txtMax":
@@ -912,10 +909,10 @@ namespace TCS
 
         private void GetCheckMoldID(string strSetTag = "")
         {
-            List<RadioButton> _lstCheckbox = FindFirstVisualChild1<RadioButton>(listModelSave, "ModelID");
+            List<RadioButton> _lstRadio = FindFirstVisualChild1<RadioButton>(listModelSave, "ModelID");
             try
             {
-                foreach (RadioButton c in _lstCheckbox)
+                foreach (RadioButton c in _lstRadio)
                 {
                     // If more than one radio button is checked, the last one wins. If none is
                     // checked, strModelCheckID keeps its previous value.

@@ -49,7 +49,7 @@ namespace TCS
         System.Threading.Thread ThreadExportEquipModel;
         private System.Threading.Thread ThreadStandbyTwoField;
         bool bIs10 = false;
-        private string strLanuageKey = string.Empty;//语言转换字符
+        private string strButtonTag = string.Empty;//语言转换字符
         /// <summary>
         /// After the alarm has sounded once, this mutes the current fault for good.
         /// </summary>
@@ -86,8 +86,8 @@ namespace TCS
         public string _TempEnviroment = "";
         public string _StandbyTimeEnable = "";
         public System.Windows.Media.Brush signalStateColor = System.Windows.Media.Brushes.Gray;
-        private TempPointCollection voltagePointCollectionCurrent;
-        private TempPointCollection voltagePointCollectionSet;
+        private TempPointCollection tempPointCollectionCurrent;
+        private TempPointCollection tempPointCollectionSet;
         System.Windows.Threading.DispatcherTimer updateCollectionTimer;
         System.Windows.Threading.DispatcherTimer SaveTempTimer;
         System.Windows.Threading.DispatcherTimer AdminOperationTimer;
