@@ -63,7 +63,7 @@ namespace Main {
             try
             {
                 double pv;
-                bool ok = UserData.Instance().Mode_Dd()[0] ? modbus.Read_SensorsPV(out pv) : modbus.Read_PV(out pv);
+                bool ok = UserData.Instance().ReadConfig()[0] ? modbus.Read_SensorsPV(out pv) : modbus.Read_PV(out pv);
                 modbus.Read_SV(out sv);
                 modbus.Read_OP(out op);
                 modbus.Read_ZT(out zt);

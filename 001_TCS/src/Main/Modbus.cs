@@ -35,12 +35,12 @@ namespace Main {
         /// 读取Modbus数据
         /// </summary>
         /// <param name="location">地址</param>
-        /// <param name="place">长度</param>
+        /// <param name="length">长度</param>
         /// <returns></returns>
-        public UInt16[] ReadData(string location, int place)
+        public UInt16[] ReadData(string location, int length)
         {
             // Returns null on a failed read, so callers must check before indexing.
-            var result = modbus.ReadUInt16(location, (ushort)place);
+            var result = modbus.ReadUInt16(location, (ushort)length);
             if (result.IsSuccess)
                 return result.Content;
             else
@@ -50,22 +50,22 @@ namespace Main {
         /// <summary>
         /// 写入Modbus数据
         /// </summary>
-        /// <param name="loaction">地址</param>
-        /// <param name="place">长度</param>
+        /// <param name="address">地址</param>
+        /// <param name="value">值</param>
         /// <returns></returns>
-        public bool WriteData(string loaction, double place)
+        public bool WriteData(string address, double value)
         {
             // The cast to ushort truncates toward zero, so 12.7 is written as 12.
-            if (modbus.Write(loaction, (ushort)place).IsSuccess)
+            if (modbus.Write(address, (ushort)value).IsSuccess)
                 return true;
             else
                 return false;
         }
-        public bool WriteTime(string loaction, double place)
+        public bool WriteTime(string address, double value)
         {
             // A uint spans two 16-bit registers, so this writes a 32-bit value starting at the
             // given address.
-            if (modbus.Write(loaction, (uint)place).IsSuccess)
+            if (modbus.Write(address, (uint)value).IsSuccess)
                 return true;
             else
                 return false;
@@ -215,20 +215,20 @@ namespace Main {
         /// <summary>
         /// 分段模式
         /// </summary>
-        /// <param name="set"></param>
+        /// <param name="mode"></param>
         /// <param name="value"></param>
         /// <param name="parameter"></param>
         /// <returns></returns>
-        public bool Segment(double set, double value, double parameter)
+        public bool Segment(double mode, double value, double parameter)
         {
             // This write's result is ignored; only the rate write below decides whether the
             // segment is sent.
-            WriteData("8336", set + 1);
+            WriteData("8336", mode + 1);
             //上升速率
             if (modbus.Write("49442", (float)value).IsSuccess)
             {
-                // The parameter is scaled by 10 only when set is 0, so 2.5 becomes 25.
-                if (set == 0)
+                // The parameter is scaled by 10 only when mode is 0, so 2.5 becomes 25.
+                if (mode == 0)
                     WriteData("8338", parameter * 10);
                 else
                     WriteData("8338", parameter); //时间
@@ -259,80 +259,80 @@ namespace Main {
         public void Formula_Control(System.Collections.Generic.List<string> SV, System.Collections.Generic.List<string> mode, System.Collections.Generic.List<string> param)
         {
             WriteData("23", 1);
-            var s = 0.0;
-            var a = 0.0;
-            var assg = 0.0;
-            var sc = 0.0;
+            var svAddr = 0.0;
+            var modeAddr = 0.0;
+            var timeAddr = 0.0;
+            var modeCode = 0.0;
             var time = 0.0;
 
-            // Segment i uses mode register a = 8336 + 8i, float register s = 49442 + 16i and time
-            // register assg = 49444 + 16i. For example, i = 2 gives 8352, 49474 and 49476.
+            // Segment i uses mode register modeAddr = 8336 + 8i, float register svAddr = 49442 +
+            // 16i and time register timeAddr = 49444 + 16i. For example, i = 2 gives 8352, 49474 and 49476.
             for (var i = 0; i <= SV.Count - 1; i++)
             {
-                assg = i * 16 + 49444;
-                a = i * 8 + 8336;
-                s = i * 8 * 2 + 49442;
-                sc = 0;
+                timeAddr = i * 16 + 49444;
+                modeAddr = i * 8 + 8336;
+                svAddr = i * 8 * 2 + 49442;
+                modeCode = 0;
                 time = 0;
                 if (mode[i] == "Speed")
                 {
-                    sc = 1;
+                    modeCode = 1;
                     // A Speed parameter is scaled by 10 and then truncated by the int and ushort
                     // casts, so 1.25 is written as 12.
                     time = Convert.ToDouble(param[i]) * 10;//基于PID设置的速度计算方式
                 }
                 else if (mode[i] == "Time")
                 {
-                    sc = 2;
+                    modeCode = 2;
                     time = Convert.ToDouble(param[i]);
                 }
-                // From i = 16 onward (a = 8464), addresses move to a second block: a + 1304 and s
-                // + 2608. For example, 8464 becomes 9768 and 49698 becomes 52306.
-                if (a > 8456)
+                // From i = 16 onward (modeAddr = 8464), addresses move to a second block: modeAddr +
+                // 1304 and svAddr + 2608. For example, 8464 becomes 9768 and 49698 becomes 52306.
+                if (modeAddr > 8456)
                 {
-                    WriteData((a + 1304).ToString(), sc);
-                    modbus.Write((s + 2608).ToString(), (float)Convert.ToDouble(SV[i]));
+                    WriteData((modeAddr + 1304).ToString(), modeCode);
+                    modbus.Write((svAddr + 2608).ToString(), (float)Convert.ToDouble(SV[i]));
                 }
                 else
                 {
-                    WriteData(a.ToString(), sc);
-                    modbus.Write((s).ToString(), (float)Convert.ToDouble(SV[i]));
+                    WriteData(modeAddr.ToString(), modeCode);
+                    modbus.Write(svAddr.ToString(), (float)Convert.ToDouble(SV[i]));
                 }
-                if (a > 8456)
+                if (modeAddr > 8456)
                 {
                     if (mode[i] == "Speed")
                     {
-                        WriteData((a + 1304 + 2).ToString(), (int)time);//速率按照压力表量程专用设置
+                        WriteData((modeAddr + 1304 + 2).ToString(), (int)time);//速率按照压力表量程专用设置
                     }
-                    else if (assg >= 49684)//T7~T8段因判断设定符号，无法检索到“设置时间”参数，参数旺recipe.addlast文件
+                    else if (timeAddr >= 49684)//T7~T8段因判断设定符号，无法检索到“设置时间”参数，参数旺recipe.addlast文件
                     {
-                        WriteTime((assg + 2640 - 32).ToString(), time); //时间。
+                        WriteTime((timeAddr + 2640 - 32).ToString(), time); //时间。
                     }
                 }
                 else
                 {
                     if (mode[i] == "Speed")
                     {
-                        WriteData((a + 2).ToString(), (int)time);//速率按照压力表量程专用设置
+                        WriteData((modeAddr + 2).ToString(), (int)time);//速率按照压力表量程专用设置
                     }
                     else
                     {
-                        WriteTime((assg).ToString(), time); //时间
+                        WriteTime(timeAddr.ToString(), time); //时间
                     }
 
                 }
             }
-            // After the loop, a holds the last segment's unshifted mode address, and this zeroes
+            // After the loop, modeAddr holds the last segment's unshifted mode address, and this zeroes
             // the next one, moved into the second block like the segments from i = 16. With an
-            // empty list a stays 0 and the write goes to address 8.
-            a += 8;
-            if (a > 8456)
+            // empty list modeAddr stays 0 and the write goes to address 8.
+            modeAddr += 8;
+            if (modeAddr > 8456)
             {
-                a += 1304;
+                modeAddr += 1304;
             }
-            if (a < 9832)
+            if (modeAddr < 9832)
             {
-                WriteData(a.ToString(), 0);//解决配投程序不能完全配方执行多个DJ
+                WriteData(modeAddr.ToString(), 0);//解决配投程序不能完全配方执行多个DJ
             }
             // Run mode and start are written only after every segment has been sent.
             WriteData("23", 2);

@@ -192,7 +192,7 @@ namespace Main {
                 double yValue = GetInterpolatedY(xTime);
                 // The config file is re-read on every mouse move, so a language change shows
                 // without a restart.
-                conf = userData.Mode_Dd();
+                conf = userData.ReadConfig();
                 if (conf[1])
                     lblCoordinates.Text = $"Time: {xTime:HH:mm:ss} | Value: {yValue:F2} ℃";
                 else
@@ -276,7 +276,7 @@ namespace Main {
 
         public void ClearCursor()
         {
-            conf = userData.Mode_Dd();
+            conf = userData.ReadConfig();
             if (conf[1])
                 lblCoordinates.Text = $"Time: --:--:-- | Value: --.-- ℃";
             else

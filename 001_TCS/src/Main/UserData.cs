@@ -25,15 +25,15 @@ namespace Main {
         /// 读取配置文件
         /// </summary>
         /// <returns></returns>
-        public bool[] Mode_Dd()
+        public bool[] ReadConfig()
         {
             // Only whole lines matter: exactly "0" sets conf[0], and exactly "Chinese"
             // (case-sensitive) sets conf[1]. A missing file leaves both false.
             bool[] conf = new bool[2];
-            string a = Environment.CurrentDirectory + "\\UserData\\Config\\config.txt";
-            if (System.IO.File.Exists(a))
+            string configPath = Environment.CurrentDirectory + "\\UserData\\Config\\config.txt";
+            if (System.IO.File.Exists(configPath))
             {
-                using (StreamReader reader = new StreamReader(a, System.Text.Encoding.Default))
+                using (StreamReader reader = new StreamReader(configPath, System.Text.Encoding.Default))
                 {
                     string str;
                     while ((str = reader.ReadLine()) != null)
@@ -107,13 +107,13 @@ namespace Main {
                     // Drops the trailing comma. A line without any comma makes LastIndexOf return
                     // -1, and Remove then throws.
                     string nline = line.Remove(line.LastIndexOf(','));
-                    string[] temp = nline.Split(',');
+                    string[] cells = nline.Split(',');
                     ListViewItem lvi = new ListViewItem();
                     // Starting at 1 discards the file's first column. The new item already has its
                     // own empty text subitem, so that text stays empty.
-                    for (int i = 1; i < temp.Length; i++)
+                    for (int i = 1; i < cells.Length; i++)
                     {
-                        lvi.SubItems.Add(temp[i]);
+                        lvi.SubItems.Add(cells[i]);
                     }
                     listView.Items.Add(lvi);
                 }
