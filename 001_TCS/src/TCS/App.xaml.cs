@@ -179,9 +179,9 @@ namespace TCS
                 e.Handled = true;
                 _log.Error("UI线程异常:" + e.Exception.Message);
             }
-            catch (Exception n)
+            catch (Exception ex)
             {
-                _log.Error("UI线程发生致命错误！" + n.Message);
+                _log.Error("UI线程发生致命错误！" + ex.Message);
             }
         }
 

@@ -36,8 +36,8 @@ namespace TCS
             lblVersion.Content = "Version-" + ConfigurationManager.AppSettings["VersionNo"].ToString();
             
             string com = string.Empty;
-            int baund = 0;
-            EquipOperator.GetComPort(out com, out baund);
+            int baud = 0;
+            EquipOperator.GetComPort(out com, out baud);
             // Setting Text selects the matching COMn item. A stored port outside COM1 to COM9
             // shows no selection.
             this.cbCOM.Text = com;
@@ -312,12 +312,12 @@ namespace TCS
             {
                 #region 打开串行通信
                 string coms = string.Empty;
-                int baund;
+                int baud;
                 // GetComPort fills both out values from the stored setting, so an earlier save
                 // decides which port opens here.
-                EquipOperator.GetComPort(out coms, out baund);
+                EquipOperator.GetComPort(out coms, out baud);
                 //打开串口
-                MonitorCB._serialPortCtrl.OpenComm(coms, baund);
+                MonitorCB._serialPortCtrl.OpenComm(coms, baud);
                 #endregion
 
                 #region 检测通信口状态
@@ -336,7 +336,7 @@ namespace TCS
                         retvalue = false;
                         // This branch only runs when IsOpen is false, so the message always ends
                         // in "False".
-                        opencommsg = (string)"Port state:" + MonitorCB._serialPortCtrl._Com.IsOpen;
+                        opencommsg = "Port state:" + MonitorCB._serialPortCtrl._Com.IsOpen;
                     }
                 }
                 #endregion

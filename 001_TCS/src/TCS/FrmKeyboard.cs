@@ -48,7 +48,7 @@ namespace TCS
                 button15.Text = "OK";
                 button14.Text = "Loschen";
             }
-            this.MouseDown += new MouseEventHandler(Form1_MouseDown);
+            this.MouseDown += new MouseEventHandler(FrmKeyboard_MouseDown);
             this.Load += new EventHandler(FrmKeyboard_Load);
             this.strText.Clear();
         }
@@ -78,7 +78,7 @@ namespace TCS
                 button15.Text = "OK";
                 button14.Text = "Loschen";
             }
-            this.MouseDown += new MouseEventHandler(Form1_MouseDown);
+            this.MouseDown += new MouseEventHandler(FrmKeyboard_MouseDown);
             this.Load += new EventHandler(FrmKeyboard_Load);
             this.strText.Clear();
             this._strFuncCode = strSetFunc;
@@ -109,7 +109,7 @@ namespace TCS
                 button15.Text = "OK";
                 button14.Text = "Loschen";
             }
-            this.MouseDown += new MouseEventHandler(Form1_MouseDown);
+            this.MouseDown += new MouseEventHandler(FrmKeyboard_MouseDown);
             this.Load += new EventHandler(FrmKeyboard_Load);
             this.strText.Clear();
             this._strFuncCode = strSetFunc;
@@ -293,7 +293,7 @@ namespace TCS
         /// Releasing the mouse capture and posting a non-client button-down on the caption lets the
         /// operator drag this borderless form by any point on it.
         /// </summary>
-        void Form1_MouseDown(object sender, MouseEventArgs e)
+        void FrmKeyboard_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -795,7 +795,7 @@ namespace TCS
                     strcrcValue = string.Empty;
 
                     strNum = i.ToString("X2");
-                    strCmdData = strNum + " 06 00 0B " + strTemp;
+                    strCmdData = strNum + SysSetting.orderWaitPercent + strTemp;
                     strcrcValue = CRC.DataCRC(strCmdData);
                     strcrcValue = strcrcValue.ToUpper();
                     if (!string.IsNullOrEmpty(strcrcValue))
@@ -877,14 +877,14 @@ namespace TCS
                 string strCmdData = string.Empty;
                 string strcrcValue = string.Empty;
 
-                foreach (string strTemp1 in this._strEquipSelected)
+                foreach (string strAddr in this._strEquipSelected)
                 {
                     strCmdData = string.Empty;
                     strcrcValue = string.Empty;
 
                     // Each entry in _strEquipSelected is used as the address text as it stands, so
                     // entries must already be two hex digits.
-                    strCmdData = strTemp1 + " 06 00 03 " + strTemp;
+                    strCmdData = strAddr + SysSetting.orderSetTemp + strTemp;
 
                     strcrcValue = CRC.DataCRC(strCmdData);
                     strcrcValue = strcrcValue.ToUpper();
@@ -919,11 +919,11 @@ namespace TCS
                 string strCmdData = string.Empty;
                 string strcrcValue = string.Empty;
 
-                foreach (string strTemp1 in this._strEquipSelected)
+                foreach (string strAddr in this._strEquipSelected)
                 {
                     strCmdData = string.Empty;
                     strcrcValue = string.Empty;
-                    strCmdData = strTemp1 + " 06 00 01 " + strTemp;
+                    strCmdData = strAddr + SysSetting.orderOutputPercent + strTemp;
 
                     strcrcValue = CRC.DataCRC(strCmdData);
                     strcrcValue = strcrcValue.ToUpper();

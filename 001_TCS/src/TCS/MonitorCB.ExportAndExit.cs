@@ -149,9 +149,8 @@ namespace TCS
                     workbook.Close(false, Type.Missing, Type.Missing); //关闭工作薄
                     workbooks.Close(); ;  //关闭此工作薄
                     xlApp.Quit(); //结束EXCEL进程
-                    // Only Excel's own objects are COM objects. The plain objects of the Excel
-                    // stand-in (stubs/ExcelInterop) are refused by ReleaseComObject with an
-                    // ArgumentException, which on this export thread would end the program.
+                    // ReleaseComObject throws an ArgumentException for an object that is not a COM
+                    // object, which on this export thread would end the program.
                     if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
                     if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                     if (Marshal.IsComObject(workbooks)) Marshal.ReleaseComObject(workbooks);

@@ -138,10 +138,10 @@ namespace TCS
             try
             {
                 String _sp = string.Empty;
-                Int32 _baund;
-                EquipOperator.GetComPort(out _sp, out _baund); //获取串口信息
+                Int32 _baud;
+                EquipOperator.GetComPort(out _sp, out _baud); //获取串口信息
 
-                _serialPortCtrl.OpenComm(_sp, _baund);
+                _serialPortCtrl.OpenComm(_sp, _baud);
 
             }
             catch (Exception ex)
@@ -230,7 +230,7 @@ namespace TCS
             List<equipModel> listOld = new List<equipModel>();
             for (int i = 0; i < dt.Rows.Count; i++)//循环添加行
             {
-                equipModel _equipModel = (equipModel)Activator.CreateInstance(typeof(equipModel));
+                equipModel _equipModel = new equipModel();
                 PropertyInfo[] pros = _equipModel.GetType().GetProperties();//得到所有属性
                 foreach (PropertyInfo Pro in pros)
                 {
@@ -308,7 +308,7 @@ namespace TCS
             List<equipModelVoltage> listOld = new List<equipModelVoltage>();
             for (int i = 0; i < dt.Rows.Count; i++)//循环添加行
             {
-                equipModelVoltage _equipModel = (equipModelVoltage)Activator.CreateInstance(typeof(equipModelVoltage));
+                equipModelVoltage _equipModel = new equipModelVoltage();
                 PropertyInfo[] pros = _equipModel.GetType().GetProperties();//得到所有属性
                 foreach (PropertyInfo Pro in pros)
                 {
@@ -846,7 +846,7 @@ namespace TCS
             System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Send, new Action(
                 () =>
                 {
-                    List<RadioButton> listModel = FindFirstVisualChild1<RadioButton>(listModelSave, "ModelID");
+                    List<RadioButton> listModel = FindVisualChildren<RadioButton>(listModelSave, "ModelID");
                     foreach (RadioButton rb in listModel)
                     {
                         // Leaves exactly one mould checked, the one whose Tag matches strKey.

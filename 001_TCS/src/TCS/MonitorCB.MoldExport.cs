@@ -24,10 +24,10 @@ namespace TCS
         private void ExportModel()
         {
             // Holds the unit address of the row being sent; it is 1-based, because the in-memory
-            // list is indexed with strAddrID - 1 and the address is written as two hex digits, so
+            // list is indexed with iAddrID - 1 and the address is written as two hex digits, so
             // 1 becomes "01" and 26 becomes "1A". Rows whose address is 0 or larger than the list
             // make that index throw, and the outer catch then ends the rest of the batch.
-            int strAddrID = 0;
+            int iAddrID = 0;
             try
             {
                 // Polling is stopped first so that the periodic reads do not interleave their
@@ -45,7 +45,7 @@ namespace TCS
                     btnExportModel.IsEnabled = false;
                 }));
                 string strFn = string.Empty;
-                int strT = 0, strY = 0, strWT = 0, strWP = 0, strH = 0, strL = 0, strF = 0, strAP = 0;
+                int iTempSet = 0, iSoftStartTime = 0, iWaitTime = 0, iWaitPercent = 0, iAlarmTempHigh = 0, iAlarmTempLow = 0, iPIDF = 0, iOutputPercent = 0;
                 string strTLine = string.Empty, strTempUnit = string.Empty;
                 string strSEV = string.Empty;
                 string order = string.Empty;
@@ -59,7 +59,7 @@ namespace TCS
                     // equipID is parsed with Convert.ToInt32. A null, empty or non-numeric value
                     // throws here, outside the per-section try blocks, and that aborts the whole
                     // loop.
-                    strAddrID = Convert.ToInt32(dr["equipID"].ToString());
+                    iAddrID = Convert.ToInt32(dr["equipID"].ToString());
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         // Progress text comes from literals keyed on the language code rather than
@@ -67,15 +67,15 @@ namespace TCS
                         // Chinese text.
                         if (SysSetting._SysLanuage == "E")
                         {
-                            btnModelBack.Content = "Loading" + strAddrID.ToString();
+                            btnModelBack.Content = "Loading" + iAddrID.ToString();
                         }
                         else if (SysSetting._SysLanuage == "S")
                         {
-                            btnModelBack.Content = "Cargando" + strAddrID.ToString();
+                            btnModelBack.Content = "Cargando" + iAddrID.ToString();
                         }
                         else
                         {
-                            btnModelBack.Content = "正在导入" + strAddrID.ToString();
+                            btnModelBack.Content = "正在导入" + iAddrID.ToString();
                         }
                     })); 
 
@@ -108,8 +108,8 @@ namespace TCS
                                             // The cached state is rewritten in the current UI
                                             // language, so that UpdateEquip at the end of the loop
                                             // saves it in the active language.
-                                            _equipAllOCList[strAddrID - 1].equipStateOnOFF = Application.Current.Resources["Open"].ToString();
-                                            order = strAddrID.ToString("X2") + SysSetting.orderOnOFFStateON;
+                                            _equipAllOCList[iAddrID - 1].equipStateOnOFF = Application.Current.Resources["Open"].ToString();
+                                            order = iAddrID.ToString("X2") + SysSetting.orderOnOFFStateON;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -123,7 +123,7 @@ namespace TCS
                                         try
                                         {
                                             Thread.Sleep(20);
-                                            order = strAddrID.ToString("X2") + SysSetting.orderWorkModelON;
+                                            order = iAddrID.ToString("X2") + SysSetting.orderWorkModelON;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -143,8 +143,8 @@ namespace TCS
                                             // This sets the cached state to PowerOff before the
                                             // frame goes out, so the record reflects the template
                                             // even if the send fails.
-                                            _equipAllOCList[strAddrID - 1].equipStateOnOFF = Application.Current.Resources["PowerOff"].ToString();
-                                            order = strAddrID.ToString("X2") + SysSetting.orderOnOFFStateOFF;
+                                            _equipAllOCList[iAddrID - 1].equipStateOnOFF = Application.Current.Resources["PowerOff"].ToString();
+                                            order = iAddrID.ToString("X2") + SysSetting.orderOnOFFStateOFF;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -155,7 +155,7 @@ namespace TCS
                                         try
                                         {
                                             Thread.Sleep(20);
-                                            order = strAddrID.ToString("X2") + SysSetting.orderWorkModelOFF;
+                                            order = iAddrID.ToString("X2") + SysSetting.orderWorkModelOFF;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -167,7 +167,7 @@ namespace TCS
                                         // UpdateEquip call at the end of the loop, so the changed
                                         // power state is saved here. A unit that is switched off
                                         // only gets the off and work-mode-off frames.
-                                        EquipOperator.UpdateEquip(_equipAllOCList[strAddrID - 1]);
+                                        EquipOperator.UpdateEquip(_equipAllOCList[iAddrID - 1]);
                                         continue;
                                     }
                                 // Auto, Manual and Standby only send a work-mode frame, with no
@@ -178,7 +178,7 @@ namespace TCS
                                         try
                                         {
                                             Thread.Sleep(20);
-                                            order = strAddrID.ToString("X2") + SysSetting.orderWorkModelAuto;
+                                            order = iAddrID.ToString("X2") + SysSetting.orderWorkModelAuto;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -194,7 +194,7 @@ namespace TCS
                                         try
                                         {
                                             Thread.Sleep(20);
-                                            order = strAddrID.ToString("X2") + SysSetting.orderWorkModelHand;
+                                            order = iAddrID.ToString("X2") + SysSetting.orderWorkModelHand;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -210,7 +210,7 @@ namespace TCS
                                         try
                                         {
                                             Thread.Sleep(20);
-                                            order = strAddrID.ToString("X2") + SysSetting.orderWorkModelWait;
+                                            order = iAddrID.ToString("X2") + SysSetting.orderWorkModelWait;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                         }
@@ -227,75 +227,75 @@ namespace TCS
                                 case "No Response":
                                 case "Sin respuesta":
                                     {
-                                        _equipAllOCList[strAddrID - 1].equipID = strAddrID;
-                                        _equipAllOCList[strAddrID - 1].equipMode = "";
-                                        _equipAllOCList[strAddrID - 1].equipAlarmTempHigh = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipAlarmTempLow = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipElec = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipElecUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].EquipErrorCode = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipID = iAddrID;
+                                        _equipAllOCList[iAddrID - 1].equipMode = "";
+                                        _equipAllOCList[iAddrID - 1].equipAlarmTempHigh = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipAlarmTempLow = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipElec = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipElecUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].EquipErrorCode = string.Empty;
                                         // equipGroup is copied from the field em rather than from
                                         // this row. It is the only field in this reset that is not
                                         // blanked.
-                                        _equipAllOCList[strAddrID - 1].equipGroup = em.equipGroup;
-                                        _equipAllOCList[strAddrID - 1].equipMode = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipName = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipNote = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipPercent = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipSensorLocation = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipSoftStartTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipStandbyTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipState = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTempCurrent = "0";
-                                        _equipAllOCList[strAddrID - 1].equipTempLineType = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTempSet = "0";
-                                        _equipAllOCList[strAddrID - 1].equipTempUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTrouble = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipValve = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipValveUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipWaitPercent = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipWaitTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equpPIDF = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipPercentRemind = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipModeRemind = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipStateOnOFF = Application.Current.Resources["NoResponse"].ToString();
-                                        EquipOperator.UpdateEquip(_equipAllOCList[strAddrID - 1]);
+                                        _equipAllOCList[iAddrID - 1].equipGroup = em.equipGroup;
+                                        _equipAllOCList[iAddrID - 1].equipMode = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipName = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipNote = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipPercent = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipSensorLocation = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipSoftStartTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipStandbyTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipState = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTempCurrent = "0";
+                                        _equipAllOCList[iAddrID - 1].equipTempLineType = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTempSet = "0";
+                                        _equipAllOCList[iAddrID - 1].equipTempUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTrouble = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipValve = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipValveUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipWaitPercent = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipWaitTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equpPIDF = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipPercentRemind = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipModeRemind = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipStateOnOFF = Application.Current.Resources["NoResponse"].ToString();
+                                        EquipOperator.UpdateEquip(_equipAllOCList[iAddrID - 1]);
                                         continue;
                                     }
                                 // This is the Chinese form of the no-response state. It does the
                                 // same reset as the case above, kept as a separate block.
                                 case "无响应":
                                     {
-                                        _equipAllOCList[strAddrID - 1].equipID = strAddrID;
-                                        _equipAllOCList[strAddrID - 1].equipMode = "";
-                                        _equipAllOCList[strAddrID - 1].equipAlarmTempHigh = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipAlarmTempLow = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipElec = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipElecUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].EquipErrorCode = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipGroup = em.equipGroup;
-                                        _equipAllOCList[strAddrID - 1].equipMode = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipName = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipNote = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipPercent = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipSensorLocation = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipSoftStartTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipStandbyTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipState = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTempCurrent = "0";
-                                        _equipAllOCList[strAddrID - 1].equipTempLineType = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTempSet = "0";
-                                        _equipAllOCList[strAddrID - 1].equipTempUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTrouble = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipValve = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipValveUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipWaitPercent = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipWaitTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equpPIDF = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipPercentRemind = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipModeRemind = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipStateOnOFF = Application.Current.Resources["NoResponse"].ToString();
-                                        EquipOperator.UpdateEquip(_equipAllOCList[strAddrID - 1]);
+                                        _equipAllOCList[iAddrID - 1].equipID = iAddrID;
+                                        _equipAllOCList[iAddrID - 1].equipMode = "";
+                                        _equipAllOCList[iAddrID - 1].equipAlarmTempHigh = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipAlarmTempLow = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipElec = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipElecUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].EquipErrorCode = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipGroup = em.equipGroup;
+                                        _equipAllOCList[iAddrID - 1].equipMode = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipName = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipNote = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipPercent = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipSensorLocation = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipSoftStartTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipStandbyTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipState = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTempCurrent = "0";
+                                        _equipAllOCList[iAddrID - 1].equipTempLineType = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTempSet = "0";
+                                        _equipAllOCList[iAddrID - 1].equipTempUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTrouble = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipValve = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipValveUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipWaitPercent = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipWaitTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equpPIDF = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipPercentRemind = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipModeRemind = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipStateOnOFF = Application.Current.Resources["NoResponse"].ToString();
+                                        EquipOperator.UpdateEquip(_equipAllOCList[iAddrID - 1]);
                                         continue;
                                     }
                                 // A disabled unit first gets a power-off frame. It is then reset
@@ -308,7 +308,7 @@ namespace TCS
                                         try
                                         {
                                             Thread.Sleep(20);
-                                            order = strAddrID.ToString("X2") + SysSetting.orderOnOFFStateOFF;
+                                            order = iAddrID.ToString("X2") + SysSetting.orderOnOFFStateOFF;
                                             order = CRC.DataCRC(order).ToUpper();
                                             _serialPortCtrl.SendData(order);
                                             // The extra pause after the off frame gives the unit
@@ -320,36 +320,36 @@ namespace TCS
                                             _log.Error("Error-" + ex.Message + "\r\n" + ex.StackTrace);
                                         }
                                         #endregion
-                                        _equipAllOCList[strAddrID - 1].equipID = strAddrID;
-                                        _equipAllOCList[strAddrID - 1].equipMode = "";
-                                        _equipAllOCList[strAddrID - 1].equipAlarmTempHigh = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipAlarmTempLow = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipElec = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipElecUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].EquipErrorCode = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipGroup = em.equipGroup;
-                                        _equipAllOCList[strAddrID - 1].equipMode = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipName = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipNote = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipPercent = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipSensorLocation = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipSoftStartTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipStandbyTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipState = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTempCurrent = "0";
-                                        _equipAllOCList[strAddrID - 1].equipTempLineType = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTempSet = "0";
-                                        _equipAllOCList[strAddrID - 1].equipTempUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipTrouble = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipValve = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipValveUnit = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipWaitPercent = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipWaitTime = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equpPIDF = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipPercentRemind = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipModeRemind = string.Empty;
-                                        _equipAllOCList[strAddrID - 1].equipStateOnOFF = Application.Current.Resources["NoResponse"].ToString();
-                                        EquipOperator.UpdateEquip(_equipAllOCList[strAddrID - 1]);
+                                        _equipAllOCList[iAddrID - 1].equipID = iAddrID;
+                                        _equipAllOCList[iAddrID - 1].equipMode = "";
+                                        _equipAllOCList[iAddrID - 1].equipAlarmTempHigh = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipAlarmTempLow = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipElec = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipElecUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].EquipErrorCode = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipGroup = em.equipGroup;
+                                        _equipAllOCList[iAddrID - 1].equipMode = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipName = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipNote = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipPercent = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipSensorLocation = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipSoftStartTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipStandbyTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipState = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTempCurrent = "0";
+                                        _equipAllOCList[iAddrID - 1].equipTempLineType = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTempSet = "0";
+                                        _equipAllOCList[iAddrID - 1].equipTempUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipTrouble = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipValve = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipValveUnit = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipWaitPercent = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipWaitTime = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equpPIDF = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipPercentRemind = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipModeRemind = string.Empty;
+                                        _equipAllOCList[iAddrID - 1].equipStateOnOFF = Application.Current.Resources["NoResponse"].ToString();
+                                        EquipOperator.UpdateEquip(_equipAllOCList[iAddrID - 1]);
                                         continue;
                                     }
                                 default:
@@ -385,12 +385,12 @@ namespace TCS
                         {
                             // Convert.ToInt32 throws on text that is not an integer. That throw is
                             // caught just below, so only this parameter is skipped.
-                            strAP = Convert.ToInt32(dr["equipPercent"].ToString());
+                            iOutputPercent = Convert.ToInt32(dr["equipPercent"].ToString());
                             Thread.Sleep(20);
                             // DataX2 turns the value into the hex data field. An empty result
                             // makes continue skip every remaining parameter of this unit and its
                             // UpdateEquip save, not just this parameter.
-                            strFn = DataX2(strAP.ToString());
+                            strFn = DataX2(iOutputPercent.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
@@ -398,7 +398,7 @@ namespace TCS
                             // StrToByte lays out the hex digits in the byte form that goes after
                             // the command code in the frame.
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderOutputPercent + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderOutputPercent + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -419,9 +419,9 @@ namespace TCS
 
                             // Temperatures are encoded with DataX10X2 instead of DataX2. This is
                             // the same helper used for the alarm limits and segment times.
-                            strT = Convert.ToInt32(dr["equipTempSet"].ToString());
+                            iTempSet = Convert.ToInt32(dr["equipTempSet"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX10X2(strT.ToString());
+                            strFn = DataX10X2(iTempSet.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 // An empty encoded setpoint abandons the rest of this unit, the
@@ -429,7 +429,7 @@ namespace TCS
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderSetTemp + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderSetTemp + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -449,15 +449,15 @@ namespace TCS
                     {
                         if (!string.IsNullOrEmpty(dr["equipSoftStartTime"].ToString()))
                         {
-                            strY = Convert.ToInt32(dr["equipSoftStartTime"].ToString());
+                            iSoftStartTime = Convert.ToInt32(dr["equipSoftStartTime"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX2(strY.ToString());
+                            strFn = DataX2(iSoftStartTime.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderSoftStart + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderSoftStart + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -550,15 +550,15 @@ namespace TCS
 
                             // The high alarm uses the same DataX10X2 encoding as the setpoint. An
                             // empty encoding skips the rest of this unit.
-                            strH = Convert.ToInt32(dr["equipAlarmTempHigh"].ToString());
+                            iAlarmTempHigh = Convert.ToInt32(dr["equipAlarmTempHigh"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX10X2(strH.ToString());
+                            strFn = DataX10X2(iAlarmTempHigh.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderAlarmTempH + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderAlarmTempH + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -581,15 +581,15 @@ namespace TCS
 
                             // The low alarm is encoded the same way as the high alarm. The code
                             // does not check the order of the two limits.
-                            strL = Convert.ToInt32(dr["equipAlarmTempLow"].ToString());
+                            iAlarmTempLow = Convert.ToInt32(dr["equipAlarmTempLow"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX10X2(strL.ToString());
+                            strFn = DataX10X2(iAlarmTempLow.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderAlarmTempL + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderAlarmTempL + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -611,15 +611,15 @@ namespace TCS
                         {
                             // The PID value is read from the column spelled equpPIDF, which is the
                             // name the data source uses.
-                            strF = Convert.ToInt32(dr["equpPIDF"].ToString());
+                            iPIDF = Convert.ToInt32(dr["equpPIDF"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX2(strF.ToString());
+                            strFn = DataX2(iPIDF.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderPIDF + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderPIDF + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -639,15 +639,15 @@ namespace TCS
                         {
                             // The standby time is encoded with DataX2, like the percentage values,
                             // not with the ×10 encoding used for temperatures.
-                            strWT = Convert.ToInt32(dr["equipWaitTime"].ToString());
+                            iWaitTime = Convert.ToInt32(dr["equipWaitTime"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX2(strWT.ToString());
+                            strFn = DataX2(iWaitTime.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderWaitTime + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderWaitTime + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -668,15 +668,15 @@ namespace TCS
 
                             // The standby power percentage is encoded with DataX2. An empty
                             // encoding ends this unit's export.
-                            strWP = Convert.ToInt32(dr["equipWaitPercent"].ToString());
+                            iWaitPercent = Convert.ToInt32(dr["equipWaitPercent"].ToString());
                             Thread.Sleep(20);
-                            strFn = DataX2(strWP.ToString());
+                            strFn = DataX2(iWaitPercent.ToString());
                             if (string.IsNullOrEmpty(strFn))
                             {
                                 continue;
                             }
                             strFn = StrToByte(strFn);
-                            order = strAddrID.ToString("X2") + SysSetting.orderWaitPercent + strFn;
+                            order = iAddrID.ToString("X2") + SysSetting.orderWaitPercent + strFn;
                             order = CRC.DataCRC(order).ToUpper();
                             _serialPortCtrl.SendData(order);
                             Thread.Sleep(15);
@@ -701,12 +701,12 @@ namespace TCS
                                 // This case has no pause before its send, unlike the other
                                 // addressed commands.
                                 case "ON":
-                                    order = strAddrID.ToString("X2") + SysSetting.orderSensorEnableON;
+                                    order = iAddrID.ToString("X2") + SysSetting.orderSensorEnableON;
                                     order = CRC.DataCRC(order).ToUpper();
                                     _serialPortCtrl.SendData(order);
                                     break;
                                 case "OFF":
-                                    order = strAddrID.ToString("X2") + SysSetting.orderSensorEnableOFF;
+                                    order = iAddrID.ToString("X2") + SysSetting.orderSensorEnableOFF;
                                     order = CRC.DataCRC(order).ToUpper();
                                     _serialPortCtrl.SendData(order);
                                     break;
@@ -726,7 +726,7 @@ namespace TCS
 
                     // This saves the cached record for the unit. It is reached only when no
                     // earlier continue cut the unit short.
-                    EquipOperator.UpdateEquip(_equipAllOCList[strAddrID - 1]);
+                    EquipOperator.UpdateEquip(_equipAllOCList[iAddrID - 1]);
                 }
                 this.Dispatcher.Invoke(new Action(delegate
                 {

@@ -26,7 +26,7 @@ namespace TCS
 
 
 
-        #region Declaration of global variables
+        #region 协议转换
 
 
 

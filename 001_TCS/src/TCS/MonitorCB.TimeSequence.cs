@@ -377,7 +377,7 @@ namespace TCS
                 //全部选中
                 _boolSelectTSAll = true;
                
-                foreach (CheckBox theCheckBox in FindFirstVisualChild1<CheckBox>(listCtrlTempSequenceID, "CBID"))
+                foreach (CheckBox theCheckBox in FindVisualChildren<CheckBox>(listCtrlTempSequenceID, "CBID"))
                 {
                     theCheckBox.IsChecked = true;
                 }
@@ -386,7 +386,7 @@ namespace TCS
             else
             {
                 _boolSelectTSAll = false;
-                foreach (CheckBox theCheckBox in FindFirstVisualChild1<CheckBox>(listCtrlTempSequenceID, "CBID"))
+                foreach (CheckBox theCheckBox in FindVisualChildren<CheckBox>(listCtrlTempSequenceID, "CBID"))
                 {
                     theCheckBox.IsChecked = false;
                 }
@@ -409,7 +409,7 @@ namespace TCS
                new System.Action(delegate()
                {
 
-                   foreach (CheckBox theCheckBox in FindFirstVisualChild1<CheckBox>(listCtrlTempSequenceID, "CBID"))
+                   foreach (CheckBox theCheckBox in FindVisualChildren<CheckBox>(listCtrlTempSequenceID, "CBID"))
                    {
                        theCheckBox.IsChecked = false;
                    }
@@ -423,7 +423,7 @@ namespace TCS
         {
             string strData = string.Empty;
             int iRow;
-            List<CheckBox> CBTSAllList = FindFirstVisualChild1<CheckBox>(listCtrlTempSequenceID, "CBID");
+            List<CheckBox> CBTSAllList = FindVisualChildren<CheckBox>(listCtrlTempSequenceID, "CBID");
             try
             {
                 strCheckCTSKey.Clear();

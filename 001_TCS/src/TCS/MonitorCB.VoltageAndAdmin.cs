@@ -55,7 +55,7 @@ namespace TCS
         private void CBID_Checked(object sender, RoutedEventArgs e)
         {
             int id = 0;
-            foreach (var item in FindFirstVisualChild1<CheckBox>(listCtrlTempSequenceID, "CBID"))
+            foreach (var item in FindVisualChildren<CheckBox>(listCtrlTempSequenceID, "CBID"))
             {
                 if (item.IsChecked == true) //选中设备ID
                 {
@@ -92,7 +92,7 @@ namespace TCS
             if (_boolSelectVSAll == false)      //全选
             {
                 _boolSelectVSAll = true;
-                foreach (var item in FindFirstVisualChild1<CheckBox>(listCtrlVoltageSequenceID, "CBID"))
+                foreach (var item in FindVisualChildren<CheckBox>(listCtrlVoltageSequenceID, "CBID"))
                 {
                     item.IsChecked = true; //选中设备ID
                 }
@@ -100,7 +100,7 @@ namespace TCS
             else
             {
                 _boolSelectVSAll = false;
-                foreach (var item in FindFirstVisualChild1<CheckBox>(listCtrlVoltageSequenceID, "CBID"))
+                foreach (var item in FindVisualChildren<CheckBox>(listCtrlVoltageSequenceID, "CBID"))
                 {
                     item.IsChecked = false; //取消选中设备ID
                 }
@@ -116,7 +116,7 @@ namespace TCS
         {
             string _strkey = string.Empty;
             int id;
-            var items = FindFirstVisualChild1<CheckBox>(listCtrlVoltageSequence, "CBID");
+            var items = FindVisualChildren<CheckBox>(listCtrlVoltageSequence, "CBID");
             try
             {
                 strCheckCVSKey.Clear();

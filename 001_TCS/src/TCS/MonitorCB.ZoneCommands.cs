@@ -339,7 +339,7 @@ namespace TCS
                 _boolSelectAll = true;
                 // Every "CBID" checkbox in the item visual tree is toggled. Items that are not
                 // realised have no checkbox and are not changed.
-                List<CheckBox> lstCB = FindFirstVisualChild1<CheckBox>(listEquipID, "CBID");
+                List<CheckBox> lstCB = FindVisualChildren<CheckBox>(listEquipID, "CBID");
                 foreach (CheckBox cb1 in lstCB)
                 {
                     cb1.IsChecked = true;
@@ -348,7 +348,7 @@ namespace TCS
             else
             {
                 _boolSelectAll = false;
-                List<CheckBox> lstCB = FindFirstVisualChild1<CheckBox>(listEquipID, "CBID");
+                List<CheckBox> lstCB = FindVisualChildren<CheckBox>(listEquipID, "CBID");
                 foreach (CheckBox cb1 in lstCB)
                 {
                     cb1.IsChecked = false;
@@ -367,7 +367,7 @@ namespace TCS
         {
             try
             {
-                List<CheckBox> lstCB = FindFirstVisualChild1<CheckBox>(listEquipID, "CBID");
+                List<CheckBox> lstCB = FindVisualChildren<CheckBox>(listEquipID, "CBID");
                 foreach (CheckBox cb1 in lstCB)
                 {
                     cb1.IsChecked = false;
@@ -796,7 +796,7 @@ namespace TCS
         #endregion
 
         #region 方法集
-        public List<T> FindFirstVisualChild1<T>(DependencyObject obj,string childName) where T : DependencyObject
+        public List<T> FindVisualChildren<T>(DependencyObject obj,string childName) where T : DependencyObject
         {
             List<T> lstFnd = new List<T>();
             // This is a recursive depth-first search. A matching element is added and its children
@@ -813,7 +813,7 @@ namespace TCS
                 }
                 else
                 {
-                    List<T> childOfChild = FindFirstVisualChild1<T>(child, childName);
+                    List<T> childOfChild = FindVisualChildren<T>(child, childName);
                     if (childOfChild != null && childOfChild.Count > 0)
                     {
                         foreach (var rc in childOfChild)
@@ -830,7 +830,7 @@ namespace TCS
         private string GetCheckEquip(string strSetTag = "")
         {
             string equipid = string.Empty;
-            List<CheckBox> _lstCheckbox = FindFirstVisualChild1<CheckBox>(listEquipID, "CBID");
+            List<CheckBox> _lstCheckbox = FindVisualChildren<CheckBox>(listEquipID, "CBID");
             int equipID=0;
             try
             {                
@@ -909,7 +909,7 @@ namespace TCS
 
         private void GetCheckMoldID(string strSetTag = "")
         {
-            List<RadioButton> _lstRadio = FindFirstVisualChild1<RadioButton>(listModelSave, "ModelID");
+            List<RadioButton> _lstRadio = FindVisualChildren<RadioButton>(listModelSave, "ModelID");
             try
             {
                 foreach (RadioButton c in _lstRadio)

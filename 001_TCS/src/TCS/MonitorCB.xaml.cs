@@ -427,7 +427,7 @@ namespace TCS
             {
                 // Only checkboxes named "CBID" inside listEquipID are cleared; the flag below is
                 // reset after the UI work because Invoke is synchronous.
-                foreach (System.Windows.Controls.CheckBox _ckb in this.FindFirstVisualChild1<System.Windows.Controls.CheckBox>(this.listEquipID, "CBID"))
+                foreach (System.Windows.Controls.CheckBox _ckb in this.FindVisualChildren<System.Windows.Controls.CheckBox>(this.listEquipID, "CBID"))
                 {
                     _ckb.IsChecked = false;
                 }

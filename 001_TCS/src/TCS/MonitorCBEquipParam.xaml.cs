@@ -84,8 +84,8 @@ namespace TCS
             // Example: page 2 keeps equipID 73 to 144. A new List is bound each time, so the item
             // templates are rebuilt and the checkboxes and text boxes, which are not data-bound,
             // start cleared.
-            var dr = MonitorCB._equipAllOCList.Where(t => t.equipID <= ipage * 72 && t.equipID > (ipage - 1) * 72).ToList();
-            ListEqupHighAlarm.DataContext = dr;
+            var equip = MonitorCB._equipAllOCList.Where(t => t.equipID <= ipage * 72 && t.equipID > (ipage - 1) * 72).ToList();
+            ListEqupHighAlarm.DataContext = equip;
             page.pageGo.Content = ipage.ToString();
         }
 
@@ -101,7 +101,7 @@ namespace TCS
             List<equipParamSetModel> TempModel = new List<equipParamSetModel>();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                var tempParam = Activator.CreateInstance(typeof(equipParamSetModel)) as equipParamSetModel;
+                var tempParam = new equipParamSetModel();
                 // Columns are matched to properties by exact name and the first match wins. Values
                 // are assigned without conversion, so column types must match the property types.
                 foreach (PropertyInfo Param in tempParam.GetType().GetProperties())
@@ -140,7 +140,7 @@ namespace TCS
         /// </summary>
         private void ClearTextBoxBackGround()
         {
-            foreach (TextBox txt in FindFirstVisualChild1<TextBox>(ListEqupHighAlarm, "txtValue"))
+            foreach (TextBox txt in FindVisualChildren<TextBox>(ListEqupHighAlarm, "txtValue"))
             {
                 txt.Background = Brushes.White;
             }
@@ -153,7 +153,7 @@ namespace TCS
         /// <param name="obj">DependencyObject</param>
         /// <param name="childName">子级元素名称</param>
         /// <returns>子级元素泛型集合</returns>
-        public List<T> FindFirstVisualChild1<T>(DependencyObject obj, string childName) where T : DependencyObject
+        public List<T> FindVisualChildren<T>(DependencyObject obj, string childName) where T : DependencyObject
         {
             // Walks the whole visual tree below obj and returns every T with that name, not only
             // the first. A match is not searched further. Only generated items are found, that is,
@@ -169,7 +169,7 @@ namespace TCS
                 }
                 else
                 {
-                    var childOfChild = FindFirstVisualChild1<T>(child, childName);
+                    var childOfChild = FindVisualChildren<T>(child, childName);
                     if (childOfChild != null && childOfChild.Count > 0)
                     {
                         foreach (T t in childOfChild)
@@ -187,7 +187,7 @@ namespace TCS
         private string GetCheckEquip()
         {
             string checkKey = string.Empty;
-            List<CheckBox> _cblist = FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID");
+            List<CheckBox> _cblist = FindVisualChildren<CheckBox>(ListEqupHighAlarm, "CBID");
             int idkey;
             try
             {
@@ -256,10 +256,10 @@ namespace TCS
                 string checkKey = string.Empty;
                 checkKey = GetCheckEquip();
 
-                List<TextBox> _cblist = FindFirstVisualChild1<TextBox>(ListEqupHighAlarm, "txtValue");
+                List<TextBox> _txtlist = FindVisualChildren<TextBox>(ListEqupHighAlarm, "txtValue");
                 foreach (string ckey in strCheckKey)
                 {
-                    foreach (TextBox box in _cblist)
+                    foreach (TextBox box in _txtlist)
                     {
                         if (Convert.ToInt32(box.Tag).ToString() == Common.Common.GetHexToValue(ckey).ToString())
                         {
@@ -278,7 +278,7 @@ namespace TCS
                                 sendcommand = string.Empty;
 
                                 //执行发送命令
-                                senddatacrc = Common.CRC.DataCRC(ckey + " 06 00 07 " + strData).ToUpper();
+                                senddatacrc = Common.CRC.DataCRC(ckey + SysSetting.orderAlarmTempH + strData).ToUpper();
 
                                 if (!string.IsNullOrEmpty(senddatacrc))
                                 {
@@ -317,7 +317,7 @@ namespace TCS
             if (!_boolSelectAll)
             {
                 _boolSelectAll = true;
-                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID"))
+                foreach (var cb in FindVisualChildren<CheckBox>(ListEqupHighAlarm, "CBID"))
                 {
                     cb.IsChecked = true;
                 }
@@ -325,7 +325,7 @@ namespace TCS
             else
             {
                 _boolSelectAll = false;
-                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID"))
+                foreach (var cb in FindVisualChildren<CheckBox>(ListEqupHighAlarm, "CBID"))
                 {
                     cb.IsChecked = false;
                 }
@@ -341,7 +341,7 @@ namespace TCS
             try
             {
                 #region
-                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupHighAlarm, "CBID"))
+                foreach (var cb in FindVisualChildren<CheckBox>(ListEqupHighAlarm, "CBID"))
                 {
                     cb.IsChecked = false;
                 }

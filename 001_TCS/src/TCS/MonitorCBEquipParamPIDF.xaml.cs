@@ -83,8 +83,8 @@ namespace TCS
         {
             // Example: page 2 keeps equipID 73 to 144. A new List is bound each time, so the item
             // templates are rebuilt and unbound checks and text start cleared.
-            var dr = MonitorCB._equipAllOCList.Where(t => t.equipID <= ipage * 72 && t.equipID > (ipage - 1) * 72).ToList();
-            ListEqupParam.DataContext = dr;
+            var equip = MonitorCB._equipAllOCList.Where(t => t.equipID <= ipage * 72 && t.equipID > (ipage - 1) * 72).ToList();
+            ListEqupParam.DataContext = equip;
             page.pageGo.Content = ipage.ToString();
         }
 
@@ -100,7 +100,7 @@ namespace TCS
             List<equipParamSetModel> TempModel = new List<equipParamSetModel>();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                var tempParam = Activator.CreateInstance(typeof(equipParamSetModel)) as equipParamSetModel;
+                var tempParam = new equipParamSetModel();
                 // Columns are matched to properties by exact name and the first match wins. Values
                 // are assigned without conversion, so column types must match the property types.
                 foreach (PropertyInfo Param in tempParam.GetType().GetProperties())
@@ -135,12 +135,12 @@ namespace TCS
         {
             // Tag holds the equipID and each station has one txtValue, so the loop below
             // highlights only the clicked station's box.
-            string iTagValue = ((TextBox)e.Source).Tag.ToString();
+            string strTag = ((TextBox)e.Source).Tag.ToString();
 
-            List<TextBox> _cblist = FindFirstVisualChild1<TextBox>(ListEqupParam, "txtValue");
-            foreach (var txt in _cblist)
+            List<TextBox> _txtlist = FindVisualChildren<TextBox>(ListEqupParam, "txtValue");
+            foreach (var txt in _txtlist)
             {
-                if (txt.Tag.ToString() == iTagValue)
+                if (txt.Tag.ToString() == strTag)
                 {
                     txt.Background = Brushes.YellowGreen;
                 }
@@ -157,9 +157,9 @@ namespace TCS
             }
             // Only the displayed text changes here. Nothing is stored or queued until the Set
             // button, and the next rebind clears this text.
-            foreach (var txt in _cblist)
+            foreach (var txt in _txtlist)
             {
-                if (txt.Tag.ToString() == iTagValue)
+                if (txt.Tag.ToString() == strTag)
                 {
                     txt.Text = _frmKeyboard._strValue;
                 }
@@ -171,7 +171,7 @@ namespace TCS
         /// </summary>
         private void ClearTextBoxBackGround()
         {
-            foreach (TextBox txt in FindFirstVisualChild1<TextBox>(ListEqupParam, "txtValue"))
+            foreach (TextBox txt in FindVisualChildren<TextBox>(ListEqupParam, "txtValue"))
             {
                 txt.Background = Brushes.White;
             }
@@ -184,7 +184,7 @@ namespace TCS
         /// <param name="obj">DependencyObject</param>
         /// <param name="childName">子级元素名称</param>
         /// <returns>子级元素泛型集合</returns>
-        public List<T> FindFirstVisualChild1<T>(DependencyObject obj, string childName) where T : DependencyObject
+        public List<T> FindVisualChildren<T>(DependencyObject obj, string childName) where T : DependencyObject
         {
             // Walks the whole visual tree below obj and returns every T with that name, not only
             // the first. A match is not searched further. Only generated items are found, that is,
@@ -200,7 +200,7 @@ namespace TCS
                 }
                 else
                 {
-                    var childOfChild = FindFirstVisualChild1<T>(child, childName);
+                    var childOfChild = FindVisualChildren<T>(child, childName);
                     if (childOfChild != null && childOfChild.Count > 0)
                     {
                         foreach (T t in childOfChild)
@@ -218,7 +218,7 @@ namespace TCS
         private string GetCheckEquip()
         {
             string checkKey = string.Empty;
-            List<CheckBox> _cblist = FindFirstVisualChild1<CheckBox>(ListEqupParam, "CBID");
+            List<CheckBox> _cblist = FindVisualChildren<CheckBox>(ListEqupParam, "CBID");
             int idkey;
             try
             {
@@ -288,10 +288,10 @@ namespace TCS
                 // the keypad was given.
                 checkKey = GetCheckEquip();
 
-                List<TextBox> _cblist = FindFirstVisualChild1<TextBox>(ListEqupParam, "txtValue");
+                List<TextBox> _txtlist = FindVisualChildren<TextBox>(ListEqupParam, "txtValue");
                 foreach (string ckey in strCheckKey)
                 {
-                    foreach (TextBox box in _cblist)
+                    foreach (TextBox box in _txtlist)
                     {
                         if (Convert.ToInt32(box.Tag).ToString() == Common.Common.GetHexToValue(ckey).ToString())
                         {
@@ -311,7 +311,7 @@ namespace TCS
                                 sendcommand = string.Empty;
 
                                 //执行发送命令
-                                senddatacrc = Common.CRC.DataCRC(ckey + " 06 00 09 " + strData).ToUpper();
+                                senddatacrc = Common.CRC.DataCRC(ckey + SysSetting.orderPIDF + strData).ToUpper();
 
                                 if (!string.IsNullOrEmpty(senddatacrc))
                                 {
@@ -350,7 +350,7 @@ namespace TCS
             if (!_boolSelectAll)
             {
                 _boolSelectAll = true;
-                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupParam, "CBID"))
+                foreach (var cb in FindVisualChildren<CheckBox>(ListEqupParam, "CBID"))
                 {
                     cb.IsChecked = true;
                 }
@@ -358,7 +358,7 @@ namespace TCS
             else
             {
                 _boolSelectAll = false;
-                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupParam, "CBID"))
+                foreach (var cb in FindVisualChildren<CheckBox>(ListEqupParam, "CBID"))
                 {
                     cb.IsChecked = false;
                 }
@@ -374,7 +374,7 @@ namespace TCS
             try
             {
                 #region
-                foreach (var cb in FindFirstVisualChild1<CheckBox>(ListEqupParam, "CBID"))
+                foreach (var cb in FindVisualChildren<CheckBox>(ListEqupParam, "CBID"))
                 {
                     cb.IsChecked = false;
                 }

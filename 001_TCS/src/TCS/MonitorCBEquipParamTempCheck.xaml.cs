@@ -100,7 +100,7 @@ namespace TCS
         }
         private void ClearTextBoxBackGround()
         {
-            List<TextBox> lsTextBox = FindFirstVisualChild1<TextBox>(this.ListEqupParam, "txtValue");
+            List<TextBox> lsTextBox = FindVisualChildren<TextBox>(this.ListEqupParam, "txtValue");
             foreach (TextBox t in lsTextBox)
             {
                 t.Background = System.Windows.Media.Brushes.White;
@@ -110,7 +110,7 @@ namespace TCS
         /// Walks the whole visual tree depth-first and returns every element of type T with the
         /// given name. The children of a match are not searched.
         /// </summary>
-        public List<T> FindFirstVisualChild1<T>(DependencyObject obj, string childName) where T : DependencyObject
+        public List<T> FindVisualChildren<T>(DependencyObject obj, string childName) where T : DependencyObject
         {
             List<T> myList = new List<T>() { };
             // Search immediate children
@@ -124,7 +124,7 @@ namespace TCS
                 }
                 else
                 {
-                    List<T> childOfChild = FindFirstVisualChild1<T>(child, childName);
+                    List<T> childOfChild = FindVisualChildren<T>(child, childName);
                     if (childOfChild != null && childOfChild.Count > 0)
                     {
                         foreach (T ts in childOfChild)
@@ -160,7 +160,7 @@ namespace TCS
                 string strTag = ((TextBox)e.Source).Tag.ToString();
                 iEquipID = Convert.ToInt32(strTag);
 
-                List<TextBox> lsTextBox = FindFirstVisualChild1<TextBox>(this.ListEqupParam, "txtValue");
+                List<TextBox> lsTextBox = FindVisualChildren<TextBox>(this.ListEqupParam, "txtValue");
                 foreach (TextBox t in lsTextBox)
                 {
                     if (t.Tag.ToString() == strTag)

@@ -150,7 +150,7 @@ namespace TCS
             // Only the clicked box receives the entered value. strCheckKey is passed as
             // GetCheckEquip last built it.
             string strTag = ((TextBox)e.Source).Tag.ToString();
-            List<TextBox> lsTextBox = FindFirstVisualChild1<TextBox>(this.ListEqupParam, "txtValue");
+            List<TextBox> lsTextBox = FindVisualChildren<TextBox>(this.ListEqupParam, "txtValue");
             foreach (TextBox t in lsTextBox)
             {
                 if (t.Tag.ToString() == strTag)
@@ -175,7 +175,7 @@ namespace TCS
 
         private void ClearTextBoxBackGround()
         {
-            List<TextBox> lsTextBox = FindFirstVisualChild1<TextBox>(this.ListEqupParam, "txtValue");
+            List<TextBox> lsTextBox = FindVisualChildren<TextBox>(this.ListEqupParam, "txtValue");
             foreach (TextBox t in lsTextBox)
             {
                 t.Background = System.Windows.Media.Brushes.White;
@@ -185,7 +185,7 @@ namespace TCS
         /// Walks the whole visual tree depth-first and returns every element of type T with the
         /// given name. The children of a match are not searched.
         /// </summary>
-        public List<T> FindFirstVisualChild1<T>(DependencyObject obj, string childName) where T : DependencyObject
+        public List<T> FindVisualChildren<T>(DependencyObject obj, string childName) where T : DependencyObject
         {
             List<T> myList = new List<T>() { };
             // Search immediate children
@@ -199,7 +199,7 @@ namespace TCS
                 }
                 else
                 {
-                    List<T> childOfChild = FindFirstVisualChild1<T>(child, childName);
+                    List<T> childOfChild = FindVisualChildren<T>(child, childName);
                     if (childOfChild != null && childOfChild.Count > 0)
                     {
                         foreach (T ts in childOfChild)
@@ -219,9 +219,9 @@ namespace TCS
         /// </summary>
         private string GetCheckEquip()
         {
-            string strCheckName0 = string.Empty;
-            Int32 iCheckName0 = 0;
-              List<CheckBox> CheckList = FindFirstVisualChild1<CheckBox>(this.ListEqupParam, "CBID");
+            string checkKey = string.Empty;
+            Int32 idkey = 0;
+              List<CheckBox> CheckList = FindVisualChildren<CheckBox>(this.ListEqupParam, "CBID");
             try
             {
 
@@ -230,15 +230,15 @@ namespace TCS
                 {
                     if (t.IsChecked.Value)
                     {
-                        iCheckName0 = Convert.ToInt32(t.Tag.ToString());
-                        strCheckName0 = iCheckName0.ToString("X2");
-                        strCheckKey.Add(strCheckName0);
+                        idkey = Convert.ToInt32(t.Tag.ToString());
+                        checkKey = idkey.ToString("X2");
+                        strCheckKey.Add(checkKey);
                     }
                 }
             }
             catch
             { }
-            return strCheckName0;
+            return checkKey;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
@@ -273,7 +273,7 @@ namespace TCS
                 // Refreshes strCheckKey from the current ticks before the loop uses it.
                 string strKeyShow = GetCheckEquip();
 
-                List<TextBox> lsTextBox = FindFirstVisualChild1<TextBox>(this.ListEqupParam, "txtValue");
+                List<TextBox> lsTextBox = FindVisualChildren<TextBox>(this.ListEqupParam, "txtValue");
                 foreach (string strKey in strCheckKey)
                 {
                     foreach (TextBox t in lsTextBox)
@@ -301,7 +301,7 @@ namespace TCS
                                 strSendOrder = string.Empty;
                                 // Write request: unit address, function 06, register 00 08, then
                                 // the two data bytes.
-                                strSendOrder = CRC.DataCRC(strKey + " 06 00 08 " + strData).ToUpper();
+                                strSendOrder = CRC.DataCRC(strKey + SysSetting.orderAlarmTempL + strData).ToUpper();
                                 if (!string.IsNullOrEmpty(strSendOrder))
                                 {
                                     // Each frame is queued twice on the shared send buffer. This
@@ -334,7 +334,7 @@ namespace TCS
             {
                 _boolSelectAll = true;
                 // Only the boxes on the current page are changed.
-                List<CheckBox> CheckList = FindFirstVisualChild1<CheckBox>(this.ListEqupParam, "CBID");
+                List<CheckBox> CheckList = FindVisualChildren<CheckBox>(this.ListEqupParam, "CBID");
                 foreach (CheckBox t in CheckList)
                 {
                     t.IsChecked = true;
@@ -343,7 +343,7 @@ namespace TCS
             else
             {
                 _boolSelectAll = false;
-                List<CheckBox> CheckList = FindFirstVisualChild1<CheckBox>(this.ListEqupParam, "CBID");
+                List<CheckBox> CheckList = FindVisualChildren<CheckBox>(this.ListEqupParam, "CBID");
                 foreach (CheckBox t in CheckList)
                 {
                     t.IsChecked = false;
@@ -356,7 +356,7 @@ namespace TCS
         {
             try
             {
-                List<CheckBox> CheckList = FindFirstVisualChild1<CheckBox>(this.ListEqupParam, "CBID");
+                List<CheckBox> CheckList = FindVisualChildren<CheckBox>(this.ListEqupParam, "CBID");
                 foreach (CheckBox t in CheckList)
                 {
                     t.IsChecked = false;

@@ -83,7 +83,7 @@ namespace TCS
 
         private void ClearTextBoxBackGround()
         {
-            var txtvalue = this.FindFirstVisualChild1<TextBox>(ListEqupParam, "txtValue");
+            var txtvalue = this.FindVisualChildren<TextBox>(ListEqupParam, "txtValue");
             foreach (var item in txtvalue)
             {
                 item.Background = Brushes.White;
@@ -92,7 +92,7 @@ namespace TCS
         /// <summary>
         /// 获取所有textbox
         /// </summary>
-        public List<T> FindFirstVisualChild1<T>(DependencyObject obj, string childName)
+        public List<T> FindVisualChildren<T>(DependencyObject obj, string childName)
             where T : DependencyObject
         {
             List<T> list = new List<T>();
@@ -108,12 +108,12 @@ namespace TCS
                 }
                 else
                 {
-                    List<T> childOfChildren = FindFirstVisualChild1<T>(child, childName);
+                    List<T> childOfChildren = FindVisualChildren<T>(child, childName);
                     if (childOfChildren != null && childOfChildren.Count > 0)
                     {
                         foreach (var item in childOfChildren)
                         {
-                            list.Add((T)item);
+                            list.Add(item);
                         }
                     }
                 }
@@ -137,7 +137,7 @@ namespace TCS
                 string strTag = ((TextBox)e.Source).Tag.ToString();
                 iEquipID = Convert.ToInt32(strTag);
 
-                var txtvalue = this.FindFirstVisualChild1<TextBox>(ListEqupParam, "txtValue");
+                var txtvalue = this.FindVisualChildren<TextBox>(ListEqupParam, "txtValue");
                 foreach (var item in txtvalue)
                 {
                     if (item.Tag.ToString() == strTag)
@@ -259,7 +259,7 @@ namespace TCS
                 string strWriteSV;
                 // The value is multiplied by 100, rounded to a whole number and written as hex, so
                 // 25.5 becomes 2550, then 9F6.
-                strWriteSV = Convert.ToInt32(Convert.ToDecimal(strValue) * (decimal)100.0).ToString("X2");
+                strWriteSV = Convert.ToInt32(Convert.ToDecimal(strValue) * 100m).ToString("X2");
                 strWriteSV = StrToByte(strWriteSV);
                 // Write request, function 06, to register 00 AA with the two data bytes.
                 string strWrite = strEquipID + " 06 00 AA " + strWriteSV;
@@ -282,7 +282,7 @@ namespace TCS
             string strResult = string.Empty;
             if (!string.IsNullOrEmpty(strData))
             {
-                strResult = Convert.ToInt32(Convert.ToDecimal(strData) * (decimal)100.0).ToString("X2");
+                strResult = Convert.ToInt32(Convert.ToDecimal(strData) * 100m).ToString("X2");
             }
             else
             {

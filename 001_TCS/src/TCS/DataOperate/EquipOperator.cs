@@ -516,14 +516,14 @@ namespace TCS.DataOperate
         }
 
         //获取串口参数
-        public static string GetComPort(out string comportname, out int baundrate)
+        public static string GetComPort(out string comportname, out int baudrate)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select ComPortName, ComBaudRate, ComDataBits,ComStopBit ");
             strSql.Append(" FROM tb_comSet");
             DataTable dts = DbHelperSQLite.Query(strSql.ToString()).Tables[0];
             comportname = dts.Rows[0][0].ToString();
-            baundrate = Convert.ToInt32(dts.Rows[0][1].ToString());
+            baudrate = Convert.ToInt32(dts.Rows[0][1].ToString());
             return "";
         }
 
@@ -596,41 +596,41 @@ namespace TCS.DataOperate
         }
 
         //获取机台型号名称
-        public static DataSet GetModelType(string strWhere)
+        public static DataSet GetModelType(string strModelID)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select ModelTypeID,ModelTypeName,ModelTypeRemark ");
             strSql.Append(" FROM tb_ModelType ");
-            if (strWhere.Trim() != "")
+            if (strModelID.Trim() != "")
             {
-                strSql.Append(" where ModelTypeID='" + QuoteText(strWhere) + "'");
+                strSql.Append(" where ModelTypeID='" + QuoteText(strModelID) + "'");
             }
             strSql.Append(" order by ModelTypeID asc");
             return DbHelperSQLite.Query(strSql.ToString());
         }
 
         //获取机台型号相关温控器
-        public static DataSet GetModelTypeE(string strWhere)
+        public static DataSet GetModelTypeE(string strModelID)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select * ");
             strSql.Append(" FROM tb_ModelTypeE ");
-            if (strWhere.Trim() != "")
+            if (strModelID.Trim() != "")
             {
-                strSql.Append(" where modelID='" + QuoteText(strWhere) + "'");
+                strSql.Append(" where modelID='" + QuoteText(strModelID) + "'");
             }
             strSql.Append(" order by equipID asc");
             return DbHelperSQLite.Query(strSql.ToString());
         }
         //获取机台型号温控器顺序加热等待与加热时间
-        public static DataSet GetMoldTypeTempS(string strWhere)
+        public static DataSet GetMoldTypeTempS(string strModelID)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select * ");
             strSql.Append(" FROM tb_ModelTypeSequenceTemp ");
-            if (strWhere.Trim() != "")
+            if (strModelID.Trim() != "")
             {
-                strSql.Append(" where modelID='" + QuoteText(strWhere) + "'");
+                strSql.Append(" where modelID='" + QuoteText(strModelID) + "'");
             }
             strSql.Append(" order by equipID asc");
             return DbHelperSQLite.Query(strSql.ToString());

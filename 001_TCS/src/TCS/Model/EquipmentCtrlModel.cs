@@ -131,20 +131,16 @@ namespace TCS.Model
             }
         }
 
-        /// <summary>
-        /// The backing field is named _equipTimePeriod, but it stores equipTempSet. Renaming one of
-        /// them must keep the pair in step.
-        /// </summary>
-        private string _equipTimePeriod;
+        private string _equipTempSet;
         public string equipTempSet
         {
             get
             {
-                return this._equipTimePeriod;
+                return this._equipTempSet;
             }
             set
             {
-                this._equipTimePeriod = value;
+                this._equipTempSet = value;
                 // The event reports "equipTempSet", the public name, not the field name. Bindings
                 // only follow the public name.
                 this.OnPropertyChanged("equipTempSet");
@@ -394,19 +390,16 @@ namespace TCS.Model
             }
         }        
 
-        /// <summary>
-        /// As in the other row, the field named _equipTimePeriod holds equipTempSet.
-        /// </summary>
-        private string _equipTimePeriod;
+        private string _equipTempSet;
         public string equipTempSet
         {
             get
             {
-                return this._equipTimePeriod;
+                return this._equipTempSet;
             }
             set
             {
-                this._equipTimePeriod = value;
+                this._equipTempSet = value;
                 this.OnPropertyChanged("equipTempSet");
             }
         }
