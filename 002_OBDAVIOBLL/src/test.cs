@@ -25,11 +25,10 @@ namespace TCS.BLL
         public String GetName()
         {
             String strValue = String.Empty;
-            // This local shadows the m_dbConnection field, so the field stays untouched here.
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
-                m_dbConnection.Open();
-                SQLiteCommand command = new SQLiteCommand("select * from tb_operator", m_dbConnection);
+                connection.Open();
+                SQLiteCommand command = new SQLiteCommand("select * from tb_operator", connection);
 
                 SQLiteDataReader dataReader = command.ExecuteReader();
                 // Every row overwrites strValue, so the result is the third column of the last row
@@ -38,7 +37,7 @@ namespace TCS.BLL
                 {
                     strValue = dataReader[2].ToString();
                 }
-                m_dbConnection.Close();
+                connection.Close();
             }                        
             return strValue;
         }
@@ -46,12 +45,12 @@ namespace TCS.BLL
         public DataSet GetEquipData()
         {
             DataSet ds =new DataSet();
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
-                using (var cmd = new SQLiteCommand("select * from tb_equip where isEnable='1' order by equipid asc", m_dbConnection))
+                using (var cmd = new SQLiteCommand("select * from tb_equip where isEnable='1' order by equipid asc", connection))
                 {
                     SQLiteDataAdapter sda = new SQLiteDataAdapter();
-                    m_dbConnection.Open();
+                    connection.Open();
                     sda.SelectCommand = cmd;             
                     sda.Fill(ds, "tb_equip");                    
                     // Returning inside the using blocks is fine because Fill has already copied
@@ -64,15 +63,15 @@ namespace TCS.BLL
         public DataSet GetEquipData(string strServerID)
         {
             DataSet ds = new DataSet();
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
-                using (var cmd = new SQLiteCommand("select * from tb_equip where isEnable='1' and ServerID=@ServerID order by equipid asc", m_dbConnection))
+                using (var cmd = new SQLiteCommand("select * from tb_equip where isEnable='1' and ServerID=@ServerID order by equipid asc", connection))
                 {
                     // A null server ID becomes an empty string, which matches only rows whose
                     // ServerID equals ''.
                     cmd.Parameters.AddWithValue("@ServerID", strServerID ?? string.Empty);
                     SQLiteDataAdapter sda = new SQLiteDataAdapter();
-                    m_dbConnection.Open();
+                    connection.Open();
                     sda.SelectCommand = cmd;
                     sda.Fill(ds, "tb_equip");
                     return ds;
@@ -83,12 +82,12 @@ namespace TCS.BLL
         public DataSet GetEquipModelData()
         {
             DataSet ds = new DataSet();
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
-                using (var cmd = new SQLiteCommand("select * from tb_ModelType order by ModelTypeID asc", m_dbConnection))
+                using (var cmd = new SQLiteCommand("select * from tb_ModelType order by ModelTypeID asc", connection))
                 {
                     SQLiteDataAdapter sda = new SQLiteDataAdapter();
-                    m_dbConnection.Open();
+                    connection.Open();
                     sda.SelectCommand = cmd;
                     sda.Fill(ds, "tb_ModelType");
                     return ds;
@@ -99,12 +98,12 @@ namespace TCS.BLL
         public DataSet GetEquipDataVoltage()
         {
             DataSet ds = new DataSet();
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
-                using (var cmd = new SQLiteCommand("select equipID,equipVoltageSV,equipVoltagePV from tb_equip where isEnable='1' order by equipid asc", m_dbConnection))
+                using (var cmd = new SQLiteCommand("select equipID,equipVoltageSV,equipVoltagePV from tb_equip where isEnable='1' order by equipid asc", connection))
                 {
                     SQLiteDataAdapter sda = new SQLiteDataAdapter();
-                    m_dbConnection.Open();
+                    connection.Open();
                     sda.SelectCommand = cmd;
                     sda.Fill(ds, "tb_equip");
                     return ds;
@@ -118,14 +117,14 @@ namespace TCS.BLL
         public DataSet GetEquipData(int page) 
         {
             DataSet ds = new DataSet();
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
                 string sqlStr = "select * from tb_equip where isEnable='1' order by equipid asc";
                 sqlStr += ",equipid limit " + (36*(page-1)).ToString() + ",36";
-                using (var cmd = new SQLiteCommand(sqlStr, m_dbConnection))
+                using (var cmd = new SQLiteCommand(sqlStr, connection))
                 {
                     SQLiteDataAdapter sda = new SQLiteDataAdapter();
-                    m_dbConnection.Open();
+                    connection.Open();
                     sda.SelectCommand = cmd;
                     sda.Fill(ds, "tb_equip");
                     return ds;
@@ -135,14 +134,14 @@ namespace TCS.BLL
         public DataSet GetEquipDataHide()
         {
             DataSet ds = new DataSet();
-            using (var m_dbConnection = new SQLiteConnection(SysSetting._connectionString))
+            using (var connection = new SQLiteConnection(SysSetting._connectionString))
             {
                 // Returns enabled equipment whose equipStateOnOFF holds the literal value '屏蔽';
                 // the match is exact text.
-                using (var cmd = new SQLiteCommand("select * from tb_equip where isEnable='1' and equipStateOnOFF='屏蔽' order by equipid asc", m_dbConnection))
+                using (var cmd = new SQLiteCommand("select * from tb_equip where isEnable='1' and equipStateOnOFF='屏蔽' order by equipid asc", connection))
                 {
                     SQLiteDataAdapter sda = new SQLiteDataAdapter();
-                    m_dbConnection.Open();
+                    connection.Open();
                     sda.SelectCommand = cmd;
                     sda.Fill(ds, "tb_equip");
                     return ds;

@@ -46,7 +46,7 @@ namespace TCS.Common
         }
 
         /// <summary>
-        /// Writes the bytes of "0A 03 00 00 00 10 C5 75"; a closed port sends nothing.
+        /// Writes the bytes of "0A 03 00 00 00 10 45 7D"; a closed port sends nothing.
         /// </summary>
         public void SendData(string strData)
         {
