@@ -1,7 +1,7 @@
 namespace TCS.Models
 {
     /// <summary>
-    /// Empty class with no members; nothing in the shown files refers to it.
+    /// Empty class with no members; nothing refers to it.
     /// </summary>
     public class Class1
     {
